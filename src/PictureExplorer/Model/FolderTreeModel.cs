@@ -1,0 +1,1067 @@
+using System.IO;
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using System.Text;
+using Microsoft.Win32;
+using System.Collections.Generic;
+
+using KM_Factory.Exception;
+using FB = KM_Factory.ButtonUIOpenIcon;
+using CD = KM_PictureViewer.PictureExplorer.ViewModel;
+
+namespace KM_PictureViewer.PictureExplorer.Model
+{
+    /// <summary>
+    /// 階層フォルダのモデルクラスです。
+    /// </summary>
+    public class FolderTreeModel
+    {
+        /// <summary>
+        /// Returns the module path and resource id that hold a folder's localized display name.
+        /// Used only in GetPathCharacter.
+        /// </summary>
+        [DllImport("shell32.dll", EntryPoint = "SHGetLocalizedName", CharSet = CharSet.Unicode)]
+        internal static extern int SHGetLocalizedName(string pszPath, StringBuilder pszResModule, ref int cch, out int pidsRes);
+        [DllImport("user32.dll", EntryPoint = "LoadStringW", CharSet=CharSet.Unicode)]
+        internal static extern int LoadString(IntPtr hModule, int resourceID, StringBuilder resourceValue, int len);
+        /// <summary>
+        /// Flags for LoadLibraryEx. Combined, they map a module only to read its resources, without
+        /// running any of its code.
+        /// </summary>
+        internal const uint DONT_RESOLVE_DLL_REFERENCES = 0x1;
+        internal const uint LOAD_LIBRARY_AS_DATAFILE = 0x2;
+        [DllImport("kernel32.dll", EntryPoint = "LoadLibraryExW", CharSet = CharSet.Unicode, ExactSpelling = true)]
+        internal static extern IntPtr LoadLibraryEx(string lpFileName, IntPtr hFile, uint dwFlags);
+        [DllImport("kernel32.dll", EntryPoint = "FreeLibrary", ExactSpelling = true)]
+        internal static extern int FreeLibrary(IntPtr hModule);
+        [DllImport("kernel32.dll", EntryPoint = "ExpandEnvironmentStringsW", CharSet = CharSet.Unicode, ExactSpelling = true)]
+        internal static extern uint ExpandEnvironmentStrings(string lpSrc, StringBuilder lpDst, int nSize);
+
+        private CheckBoxInitializer checkBoxInitializer;
+        /// <summary>
+        /// チェックボックス表示初期化クラスのミューテータです。
+        /// </summary>
+        public CheckBoxInitializer CheckBoxInitializer
+        {
+            get { return checkBoxInitializer; }
+        }
+
+        private ExpandedFolderInitializer folderInitializer;
+        /// <summary>
+        /// ディレクトリ開閉初期化クラスのミューテータです。
+        /// </summary>
+        public ExpandedFolderInitializer FolderInitializer
+        {
+            get { return folderInitializer; }
+        }
+
+        private CD.PictureExplorerViewModel pictureExplorerViewModel;
+        public CD.PictureExplorerViewModel PictureExplorerViewModel
+        {
+            get { return pictureExplorerViewModel; }
+        }
+
+        public FolderTreeModel(CD.PictureExplorerViewModel pictureExplorerViewModel)
+        {
+            this.pictureExplorerViewModel = pictureExplorerViewModel;
+
+            this.checkBoxInitializer = new CheckBoxInitializer();
+            // Saved checked and expanded state are loaded here, before any tree building. Every
+            // Compare call in this class depends on them being filled.
+            this.checkBoxInitializer.GetFolders();
+
+            this.folderInitializer = new ExpandedFolderInitializer();
+            this.folderInitializer.GetFolders();
+        }
+
+
+        /// <summary>
+        /// ディレクトリ構造のチェックボックス選択状態をXMLファイルから取得するのメソッドです。
+        /// </summary>
+        /// <returns>チェックボックス情報</returns>
+        public List<CD.TreeViewItemViewModel> GetDesktopTreeViewItemViewModels()
+        {
+            List<CD.TreeViewItemViewModel> desktopViewModels = new List<CD.TreeViewItemViewModel>();
+
+            //主ディレクトリの取得
+            CD.TreeViewItemViewModel desktopViewModel = GetDesktopTreeViewItemViewModel();
+            desktopViewModels.Add(desktopViewModel); // デスクトップのアイコンを取得して追加
+
+            //OneDriveを設定
+            List<CD.TreeViewItemViewModel> oneDriveViewModels = GetOneDriveFolderTreeViewItemViewModel(desktopViewModel);
+            // The OneDrive list replaces the empty child list given to the desktop in its
+            // constructor. It must come first, because the later steps append with AddRange.
+            desktopViewModel.ChildTreeViewItems = oneDriveViewModels;
+
+            //ユーザフォルダを設定
+            List<CD.TreeViewItemViewModel> LoginUserViewModels = GetLoginUserFolderTreeViewItemViewModel(desktopViewModel);
+            // The desktop's children follow a fixed order: OneDrive, the user's profile, Computer
+            // and then the desktop's own subfolders. That order is built up with appends, not
+            // sorted.
+            desktopViewModel.ChildTreeViewItems.AddRange(LoginUserViewModels);
+
+            //コンピュータを設定
+            List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(desktopViewModel);
+            desktopViewModel.ChildTreeViewItems.AddRange(computerViewModels);
+
+
+            //以下Computerのサブフォルダを取得
+            List<CD.TreeViewItemViewModel> i3DObjectFolderViewModels = Get3DObjectFolderTreeViewItemViewModel(computerViewModels);
+            // Each helper builds its node with computerViewModels[0] as parent, and then it is
+            // added to that same node's children. The parent link and the child list must point at
+            // the same Computer node.
+            computerViewModels[0].ChildTreeViewItems.AddRange(i3DObjectFolderViewModels);
+            List<CD.TreeViewItemViewModel> downloadFolderViewModels = GetDownloadFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(downloadFolderViewModels);
+            List<CD.TreeViewItemViewModel> desktopFolderViewModels = GetDesktopFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(desktopFolderViewModels);
+            List<CD.TreeViewItemViewModel> documentsFolderViewModels = GetDocumentsFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(documentsFolderViewModels);
+            List<CD.TreeViewItemViewModel> picturesFolderViewModels = GetPicturesFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(picturesFolderViewModels);
+            List<CD.TreeViewItemViewModel> videosFolderViewModels = GetVideosFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(videosFolderViewModels);
+            List<CD.TreeViewItemViewModel> musicFolderViewModels = GetMusicFolderTreeViewItemViewModel(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(musicFolderViewModels);
+
+            List<CD.TreeViewItemViewModel> logicalDriveViewModels = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
+            computerViewModels[0].ChildTreeViewItems.AddRange(logicalDriveViewModels);
+
+            // Desktop subfolders are added last, after Computer, so they follow the fixed entries
+            // and are not mixed in among them.
+            List<CD.TreeViewItemViewModel> desktopSubFolders = GetDesktopSubFolderTreeViewItems(desktopViewModel);
+            desktopViewModel.ChildTreeViewItems.AddRange(desktopSubFolders);
+            return desktopViewModels;
+        }
+
+        /// <summary>
+        /// デスクトップビューモデルを取得するのメソッドです。
+        /// </summary>
+        /// <returns>デスクトップビューモデル</returns>
+        public CD.TreeViewItemViewModel GetDesktopTreeViewItemViewModel()
+        {
+            try
+            {
+                String path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+                //初期化処理を追加
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                // The desktop root is always created expanded and has no parent. Its checked state
+                // comes from the saved settings, looked up by the real desktop path.
+                CD.TreeViewItemViewModel desktopViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.デスクトップ, "Desktop", path, null, new List<CD.TreeViewItemViewModel>(), this); // デスクトップのアイコンを取得して追加
+                return desktopViewModel;
+            }
+            catch (ExceptionInformation except)
+            {
+                throw except;
+            }
+            catch (Exception ex)
+            {
+                // Any error except ExceptionInformation is wrapped with the code
+                // FolderTreeModel_001. ExceptionInformation is rethrown, which resets its stack
+                // trace.
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_001", "デスクトップフォルダのCustumTreeViewItemViewModelを取得で例外発生", ex);  
+            }
+        }
+        /// <summary>
+        /// ログインユーザのOneDriveディレクトリ構造ビューを取得するのメソッドです
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetOneDriveFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> oneDriveViewModels = new List<CD.TreeViewItemViewModel>();
+                // The OneDrive path is built as the profile folder plus "\OneDrive" and is not
+                // checked for existence. If the folder is missing, the subfolder read fails
+                // quietly and the node has no children.
+                string path = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)) + "\\OneDrive";
+
+                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.フォルダー, "OneDrive", path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> OneDriveViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
+                LoginUserViewModel.ChildTreeViewItems = OneDriveViewModel;
+                oneDriveViewModels.Add(LoginUserViewModel);
+
+                return oneDriveViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_010", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// ログインユーザのディレクトリ構造ビューを取得するのメソッドです
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetLoginUserFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> loginUserViewModels = new List<CD.TreeViewItemViewModel>();
+                string path = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+                // The profile folder's own name, usually the user name, becomes the node label.
+                string folderName = new DirectoryInfo(path).Name;
+
+                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.ログインユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> DesktopChildViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
+                LoginUserViewModel.ChildTreeViewItems = DesktopChildViewModel;
+                loginUserViewModels.Add(LoginUserViewModel);
+
+                return loginUserViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// パブリックユーザのディレクトリ構造ビューを取得するのメソッドです
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetPublicUserFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> loginUserViewModels = new List<CD.TreeViewItemViewModel>();
+                // This path is fixed and does not follow the system drive or a moved Users folder.
+                string path = "C:\\Users\\Public";
+                string folderName = new DirectoryInfo(path).Name;
+
+                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> DesktopChildViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
+                LoginUserViewModel.ChildTreeViewItems = DesktopChildViewModel;
+                loginUserViewModels.Add(LoginUserViewModel);
+
+                return loginUserViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// コンピュータのディレクトリ構造ビューを取得するのメソッドです
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetComputerTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        {
+            try
+            {
+                // "Computer" is not a file system path. It serves as both the display name and the
+                // key for saved checked state, and the saved settings must use the same literal.
+                bool? isChecked = checkBoxInitializer.Compare("Computer");
+                // Computer is always expanded and starts with an empty child list. The callers add
+                // the shell folders and drives.
+                CD.TreeViewItemViewModel computerViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.コンピュータ, "Computer", "Computer", desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                return new List<CD.TreeViewItemViewModel>() { computerViewModel };
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_003", "コンピュータの物理ドライブの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+            }
+        }
+
+
+        /// <summary>
+        /// 「3Dオブジェクト」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> Get3DObjectFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> _3DObjectFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // 3Dオブジェクトフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    // A missing value returns null, so the cast gives a null path, not "". The
+                    // Compare calls and the node constructor below then receive null.
+                    valueName = @"{31C0DD25-9439-4F12-BF41-7FF4EDA38722}";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    // If the key or value is missing, the user sees a message box and path stays
+                    // "". The node is still built with an empty path, and
+                    // GetSubFolderTreeViewItems then fails on it.
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                // Saved expanded and checked state are looked up by the raw registry path. The
+                // path must match how the initializers stored it.
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel _3DObjectFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "3D Object", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> _3DObjectFolderChildViewModels = GetSubFolderTreeViewItems(_3DObjectFolderViewModel);
+                _3DObjectFolderViewModel.ChildTreeViewItems = _3DObjectFolderChildViewModels;
+
+                _3DObjectFolderViewModels.Add(_3DObjectFolderViewModel);
+
+                return _3DObjectFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_010", "3D Objectのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「ダウンロード」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetDownloadFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> downloadFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // ダウンロードフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"{374DE290-123F-4565-9164-39C4925E467B}";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel downloadFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ダウンロード", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> downloadFolderChildViewModels = GetSubFolderTreeViewItems(downloadFolderViewModel);
+                downloadFolderViewModel.ChildTreeViewItems = downloadFolderChildViewModels;
+
+                downloadFolderViewModels.Add(downloadFolderViewModel);
+
+                return downloadFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「デスクトップ」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetDesktopFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> desktopFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // デスクトップフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"Desktop";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel desktopFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "デスクトップ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> desktopFolderChildViewModels = GetSubFolderTreeViewItems(desktopFolderViewModel);
+                desktopFolderViewModel.ChildTreeViewItems = desktopFolderChildViewModels;
+
+                desktopFolderViewModels.Add(desktopFolderViewModel);
+
+                return desktopFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「ドキュメント」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetDocumentsFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> documentsFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // ドキュメントフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"Personal";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel documentsFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ドキュメント", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> documentsFolderChildViewModels = GetSubFolderTreeViewItems(documentsFolderViewModel);
+                documentsFolderViewModel.ChildTreeViewItems = documentsFolderChildViewModels;
+
+                documentsFolderViewModels.Add(documentsFolderViewModel);
+
+                return documentsFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「ピクチャ」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetPicturesFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> picturesFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // ピクチャフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"My Pictures";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel picturesFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ピクチャ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> picturesFolderChildViewModels = GetSubFolderTreeViewItems(picturesFolderViewModel);
+                picturesFolderViewModel.ChildTreeViewItems = picturesFolderChildViewModels;
+
+                picturesFolderViewModels.Add(picturesFolderViewModel);
+
+                return picturesFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「ビデオ」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetVideosFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> videosFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // ビデオフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"My Video";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel videosFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ビデオ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> videosFolderChildViewModels = GetSubFolderTreeViewItems(videosFolderViewModel);
+                videosFolderViewModel.ChildTreeViewItems = videosFolderChildViewModels;
+
+                videosFolderViewModels.Add(videosFolderViewModel);
+
+                return videosFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 「ミュージック」ビューを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetMusicFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> musicFolderViewModels = new List<CD.TreeViewItemViewModel>();
+
+                // ミュージックフォルダを設定
+                #region システムからパスを取得
+                string regKeyName;
+                string valueName;
+
+                string path = "";
+
+                try
+                {
+                    regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
+                    valueName = @"My Music";
+
+                    //パスレジストリキーを開く
+                    RegistryKey regKey = Registry.CurrentUser.OpenSubKey(regKeyName, false);
+
+                    //パスを取得
+                    path = (string)regKey.GetValue(valueName);
+
+                    //レジストリキーを閉じる
+                    regKey.Close();
+                }
+                catch (Exception exceptionInfo)
+                {
+                    MessageBox.Show(exceptionInfo.Message);
+                }
+                #endregion
+
+                bool isExpanded = this.folderInitializer.Compare(path);
+                bool? isChecked = checkBoxInitializer.Compare(path);
+
+                CD.TreeViewItemViewModel musicFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ミュージック", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> musicFolderChildViewModels = GetSubFolderTreeViewItems(musicFolderViewModel);
+                musicFolderViewModel.ChildTreeViewItems = musicFolderChildViewModels;
+
+                musicFolderViewModels.Add(musicFolderViewModel);
+
+                return musicFolderViewModels;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// 物理ドライブを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetLogicalDriveTreeViewItemViewModels(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        {
+            try
+            {
+                // 物理ドライブ展開
+                #region 物理ドライブ展開
+                List<CD.TreeViewItemViewModel> logicalDriveViewItems = new List<CD.TreeViewItemViewModel>();
+                foreach (string drive in Directory.GetLogicalDrives())
+                {
+                    DriveInfo driveInfo = new DriveInfo(drive);
+
+                    // For example, "C:\" becomes " (C:)", which is then added after the label, as
+                    // in "ローカル ディスク (C:)".
+                    string driveName = " (" + drive.Trim('\\') + ")";
+                    string generalName;
+                    // The floppy drive is recognised only by the letter A:, not by its drive type.
+                    // It is never queried for a label or subfolders, so a slow or empty floppy
+                    // drive is not touched.
+                    if (driveName == " (A:)")
+                    {
+                        generalName = "Floppy Disk Drive";
+                    }
+                    else if (driveInfo.DriveType == DriveType.CDRom)
+                    {
+                        // IsReady is checked before VolumeLabel, because reading the label of a
+                        // drive that is not ready throws. For example, an empty optical drive D:
+                        // shows as "Optical Disk Drive (D:)".
+                        if (driveInfo.IsReady)
+                        {
+                            generalName = driveInfo.VolumeLabel;
+                        }
+                        else
+                        {
+                            generalName = "Optical Disk Drive";
+                        }
+                    }
+                    else
+                    {
+                        if (driveInfo.IsReady)
+                        {
+                            if (driveInfo.VolumeLabel == "")
+                            {
+                                generalName = "ローカル ディスク";
+                            }
+                            else
+                            {
+                                generalName = driveInfo.VolumeLabel;
+                            }
+                        }
+                        else
+                        {
+                            // A non-optical drive that is not ready gets no label, so only " (X:)"
+                            // is shown.
+                            generalName = "";
+                        }
+                    }
+                    // The drive root string such as "C:\" is the key used to look up saved
+                    // expanded and checked state, so saved entries must use that same form.
+                    bool isExpanded = folderInitializer.Compare(drive);
+                    bool? isChecked = checkBoxInitializer.Compare(drive);
+
+                    CD.TreeViewItemViewModel logicalDriveViewModel;
+                    if (driveInfo.DriveType == DriveType.CDRom)
+                    {
+                        logicalDriveViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.光学ドライブ, generalName + driveName, drive,
+                            computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                    }
+                    else
+                    {
+                        logicalDriveViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.物理ドライブ, generalName + driveName, drive,
+                            computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                    }
+                    // Subfolders are read only from ready drives other than A:. Other drives keep
+                    // the empty child list from the constructor.
+                    if (driveName != " (A:)" && driveInfo.IsReady)
+                    {
+                        logicalDriveViewModel.ChildTreeViewItems = GetSubFolderTreeViewItems(logicalDriveViewModel);
+                    }
+                    logicalDriveViewItems.Add(logicalDriveViewModel);
+                }
+                return logicalDriveViewItems;    
+                #endregion
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_004", "コンピュータの物理ドライブの検索でエラー", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// ネットワークドライブを取得するのメソッドです。
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetNetworkDriveItems()
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> networkDriveItems = new List<CD.TreeViewItemViewModel>();
+                
+                // The return value is thrown away, so this method always returns an empty list.
+                Environment.GetFolderPath(Environment.SpecialFolder.NetworkShortcuts);
+
+                return networkDriveItems;
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_005", "ネットワークドライブの検索でエラー", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// デスクトップのサブフォルダのディレクトリ構造ビューを取得するのメソッドです
+        /// </summary>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetDesktopSubFolderTreeViewItems(CD.TreeViewItemViewModel desktopViewModel)
+        {
+            try
+            {
+                // The desktop's subfolders are built with one more level of children each, so that
+                // every direct subfolder already holds its own subfolders when shown.
+                List<CD.TreeViewItemViewModel> desktopSubFolders = GetSubFolderTreeViewItems(desktopViewModel);
+                foreach (CD.TreeViewItemViewModel subFolder in desktopSubFolders)
+                {
+                    List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subFolder);
+                    subFolder.ChildTreeViewItems = subSubItems;
+                }
+
+                return desktopSubFolders;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_006", "デスクトップのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// ディレクトリのサブフォルダを取得のメソッドです。
+        /// </summary>
+        /// <param name="viewModel">親フォルダの選択状態ビューモデル</param>
+        /// <returns>ディレクトリ構造ビューコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetSubFolderTreeViewItems(CD.TreeViewItemViewModel viewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                // The DirectoryInfo constructor throws on an empty or malformed path. That error
+                // is turned into FolderTreeModel_008 by the outer catch rather than the inner one.
+                // This covers the empty path the shell folder methods pass on when the registry
+                // read fails.
+                DirectoryInfo info = new DirectoryInfo(viewModel.FullPath);
+
+                try
+                {
+                    // GetDirectories throws on folders that cannot be read, such as denied or not
+                    // ready. The inner catch then returns the items gathered so far, unsorted, so
+                    // one unreadable folder gives a partial or empty list instead of an error.
+                    foreach (DirectoryInfo subInfo in info.GetDirectories())
+                    {
+                        bool isExpanded = folderInitializer.Compare(subInfo.FullName);
+                        bool? isChecked;
+                        // A checked parent forces every child to checked, so a checked folder's
+                        // whole subtree shows as checked whatever the saved state holds. Only when
+                        // the parent is unchecked or indeterminate does the saved state decide.
+                        if (viewModel.IsChecked == true)
+                        {
+                            isChecked = true;
+                        }
+                        else
+                        {
+                            isChecked = checkBoxInitializer.Compare(subInfo.FullName);
+                        }
+
+                        var folderName = GetPathCharacter(subInfo);
+
+                        CD.TreeViewItemViewModel subViewItem = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, folderName, subInfo.FullName, viewModel, new List<CD.TreeViewItemViewModel>(), this);
+                        // Grandchildren are built only under an expanded parent. GetChildren
+                        // recurses back through this method, so the depth built follows the saved
+                        // expanded state.
+                        if (viewModel.IsExpanded)
+                        {
+                            List<CD.TreeViewItemViewModel> subSubItems = new List<CD.TreeViewItemViewModel>();
+                            subSubItems = GetChildren(subViewItem);
+                            subViewItem.ChildTreeViewItems = subSubItems;
+                        }
+
+
+                        subItems.Add(subViewItem);
+                    }
+
+                    //ソートを追加
+                    subItems.Sort(new PathCharacterComparer());
+
+                    return subItems;
+                }
+                catch (Exception exceptionInfo)
+                {
+                    // The error is only written to the console. The caller gets a list and cannot
+                    // tell an unreadable folder from an empty one.
+                    System.Console.Out.WriteLine(exceptionInfo.Message);
+                    return subItems;
+                }
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_008", "サブフォルダの検索でエラー \n" + viewModel.FullPath, exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// ディレクトリの表示名を取得するのメソッドです。
+        /// </summary>
+        /// <param name="info">カレントフォルダのディレクトリ情報オブジェクト</param>
+        /// <returns>ディレクトリの表示項目名</returns>
+        private string GetPathCharacter(DirectoryInfo info)
+        {
+            // This path is checked before the shell lookup and always shows its own name, skipping
+            // localization. The comparison is exact and case sensitive, so any other spelling of
+            // the path goes through SHGetLocalizedName.
+            if (info.FullName == "C:\\Documents and Settings")
+                return info.Name;
+
+            // resulting string
+            StringBuilder resource = new StringBuilder(500);
+            // capacity is passed by ref, so the native call gets the buffer size in characters and
+            // can change it. The later calls read resource.Capacity again rather than this
+            // variable.
+            int capacity = resource.Capacity;
+
+            int resourceId;
+
+            // SHGetLocalizedName returns 0 on success and fills resource with the module path and
+            // resourceId with the string id to load from it. On any other result resource stays
+            // empty and the folder falls back to its own name below.
+            if (FolderTreeModel.SHGetLocalizedName(info.FullName, resource, ref capacity, out resourceId) == 0)
+            {
+                // The module path from the shell can hold environment variables such as
+                // %SystemRoot%, and LoadLibraryEx needs them expanded first. The expanded text is
+                // written back into the same buffer, so the unexpanded value is lost.
+                FolderTreeModel.ExpandEnvironmentStrings(resource.ToString(), resource, resource.Capacity);
+
+                // The module is loaded only as a data file without running its DllMain or
+                // resolving its imports, because only its string table is read. The handle must be
+                // freed after use, which is done right after LoadString.
+                IntPtr hiddenString = FolderTreeModel.LoadLibraryEx(resource.ToString(), IntPtr.Zero, FolderTreeModel.DONT_RESOLVE_DLL_REFERENCES | FolderTreeModel.LOAD_LIBRARY_AS_DATAFILE);
+                if (hiddenString != IntPtr.Zero)
+                {
+                    // LoadString overwrites resource with the localized name. If the id is not
+                    // found, the buffer is left holding whatever the earlier steps wrote.
+                    FolderTreeModel.LoadString(hiddenString, resourceId, resource, resource.Capacity);
+                    FolderTreeModel.FreeLibrary(hiddenString);
+                }
+            }
+
+            // An empty buffer means no localized name was found, so the plain directory name is
+            // shown instead.
+            if (resource.ToString() == string.Empty)
+                return info.Name;
+            else
+                return resource.ToString();
+        }
+
+
+        /// <summary>
+        /// ビューモデル情報から当該ディレクトリの子フォルダを取得するのメソッドです。
+        /// </summary>
+        /// <param name="viewModel">フォルダの選択状態</param>
+        /// <returns>フォルダ検索条件オブジェクトコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetChildren(CD.TreeViewItemViewModel viewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                // 引数viewModelのフォルダが、デスクトップ（ルートフォルダ）と等しい場合
+                if (viewModel.FolderType == (int)FB.FolderType.デスクトップ)
+                {
+                    subItems.AddRange(GetLoginUserFolderTreeViewItemViewModel(viewModel));
+                    subItems.AddRange(GetPublicUserFolderTreeViewItemViewModel(viewModel));
+                    List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
+                    computerViewModels[0].ChildTreeViewItems = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
+                    subItems.AddRange(computerViewModels);
+                    subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
+                }
+                // 引数viewModeのフォルダが、ネットワークフォルダと等しい場合
+                else if (viewModel.FolderType == (int)FB.FolderType.ネットワーク)
+                {
+                    subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
+                }
+                // 引数viewModeのフォルダが、コンピュータ（ルートフォルダ）と等しい場合
+                else if (viewModel.FolderType == (int)FB.FolderType.コンピュータ)
+                {
+                    // コンピュータビューを追加して取得（コンピュータ配下の物理ドライブ情報を取得するのに必要。）
+                    List<CD.TreeViewItemViewModel> computerViewModels = new List<CD.TreeViewItemViewModel>() { viewModel };
+
+                    subItems.AddRange(Get3DObjectFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDownloadFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDesktopFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDocumentsFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetPicturesFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetVideosFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetMusicFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetLogicalDriveTreeViewItemViewModels(computerViewModels));
+                }
+                else
+                {
+                    // Any other folder gets two levels: its subfolders, and each of those with its
+                    // own subfolders. GetSubFolderTreeViewItems can already add deeper levels for
+                    // expanded nodes.
+                    foreach (CD.TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
+                    {
+                        List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
+                        subViewModel.ChildTreeViewItems = subSubItems;
+                        subItems.Add(subViewModel);
+                    }
+                }
+
+                return subItems;
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
+            }
+        }
+
+        /// <summary>
+        /// ビューモデル情報から当該ディレクトリの直下1階層の子フォルダを取得するのメソッドです。
+        /// </summary>
+        /// <param name="viewModel">フォルダの選択状態</param>
+        /// <returns>フォルダ検索条件オブジェクトコレクション</returns>
+        public List<CD.TreeViewItemViewModel> GetChild(CD.TreeViewItemViewModel viewModel)
+        {
+            try
+            {
+                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                // 引数viewModelのフォルダが、デスクトップ（ルートフォルダ）と等しい場合
+                if (viewModel.FolderType == (int)FB.FolderType.デスクトップ)
+                {
+                    subItems.AddRange(GetLoginUserFolderTreeViewItemViewModel(viewModel));
+                    subItems.AddRange(GetPublicUserFolderTreeViewItemViewModel(viewModel));
+                    List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
+                    computerViewModels[0].ChildTreeViewItems = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
+                    subItems.AddRange(computerViewModels);
+                    subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
+                }
+                // 引数viewModeのフォルダが、ネットワークフォルダと等しい場合
+                else if (viewModel.FolderType == (int)FB.FolderType.ネットワーク)
+                {
+                    subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
+                }
+                // 引数viewModeのフォルダが、コンピュータ（ルートフォルダ）と等しい場合
+                else if (viewModel.FolderType == (int)FB.FolderType.コンピュータ)
+                {
+                    // コンピュータビューを追加して取得（コンピュータ配下の物理ドライブ情報を取得するのに必要。）
+                    List<CD.TreeViewItemViewModel> computerViewModels = new List<CD.TreeViewItemViewModel>() { viewModel };
+
+                    subItems.AddRange(Get3DObjectFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDownloadFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDesktopFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetDocumentsFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetPicturesFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetVideosFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetMusicFolderTreeViewItemViewModel(computerViewModels));
+                    subItems.AddRange(GetLogicalDriveTreeViewItemViewModels(computerViewModels));
+                }
+                else
+                {
+                    foreach (CD.TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
+                    {
+                        List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
+                        subViewModel.ChildTreeViewItems = subSubItems;
+                        subItems.Add(subViewModel);
+                        // Only the first subfolder after sorting is returned, with its children.
+                        // This happens even though the summary promises one level. The special
+                        // root types above still return the full set.
+                        break;
+                    }
+                }
+
+                return subItems;
+            }
+            catch (ExceptionInformation exceptionInfo)
+            {
+                throw exceptionInfo;
+            }
+            catch (Exception exceptionInfo)
+            {
+                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
+            }
+        }
+    }
+}
