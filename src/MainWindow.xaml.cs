@@ -17,9 +17,7 @@ using KM_Factory.Xml;
 using KM_PictureViewer.Option;
 using KM_PictureViewer.VersionDialog;
 using KM_PictureViewer.ConfigFile;
-using KM_PictureViewer.ConfigFile.Element;
 using KM_PictureViewer.SplashWindow;
-using KM_PictureViewer.Option.Model;
 
 
 namespace KM_PictureViewer
@@ -348,7 +346,7 @@ namespace KM_PictureViewer
 
 				//表示設定を取得して、設定ファイルのdisplay要素へ保存する。
 
-				PictureExplorer.Model.CheckBoxInitializer cbsf = new PictureExplorer.Model.CheckBoxInitializer();
+				Common.Model.CheckBoxInitializerBase cbsf = new Common.Model.CheckBoxInitializerBase();
 				cbsf.SaveFolders();
 			}
 			catch (ExceptionInformation x)
@@ -480,7 +478,7 @@ namespace KM_PictureViewer
 			{
 				//現在のフォルダーツリーの表示状態をinitialize.xmlへ保存する
 
-				PictureExplorer.Model.CheckBoxInitializer cf = new PictureExplorer.Model.CheckBoxInitializer();
+				Common.Model.CheckBoxInitializerBase cf = new Common.Model.CheckBoxInitializerBase();
 				// The current tree selection is written to the settings file before the slideshow
 				// window is constructed.
 				cf.SaveFolders();
@@ -533,7 +531,7 @@ namespace KM_PictureViewer
 			{
 				//現在のフォルダーツリーの表示状態をinitialize.xmlへ保存する
 
-				PictureExplorer.Model.CheckBoxInitializer cf = new PictureExplorer.Model.CheckBoxInitializer();
+				Common.Model.CheckBoxInitializerBase cf = new Common.Model.CheckBoxInitializerBase();
 				cf.SaveFolders();
 
 				//スクリーンセーバーを開始			
@@ -591,7 +589,7 @@ namespace KM_PictureViewer
 			{
 				//現在のフォルダーツリーの表示状態をinitialize.xmlへ保存する
 
-				PictureExplorer.Model.CheckBoxInitializer cf = new PictureExplorer.Model.CheckBoxInitializer();
+				Common.Model.CheckBoxInitializerBase cf = new Common.Model.CheckBoxInitializerBase();
 				cf.SaveFolders();
 
 				//スクリーンセーバーを開始			

@@ -3,12 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using KM_PictureViewer.Common;
 using KM_PictureViewer.Common.ViewModel;
-using KM_PictureViewer.Common.Converter;
 using KM_PictureViewer.SlideShow.Model;
 using KM_PictureViewer.SlideShow.View;
 using KM_Factory.Exception;
 using KM_Factory.Xml;
-using KM_Factory.Member;
 using KM_PictureViewer.SlideShow.ViewModel;
 //タイマー
 using System.Windows.Threading;

@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 
 using KM_Factory.Exception;
+using KM_PictureViewer.Common.Model;
 using FB = KM_Factory.ButtonUIOpenIcon;
 using CD = KM_PictureViewer.PictureExplorer.ViewModel;
 
@@ -38,11 +39,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         [DllImport("kernel32.dll", EntryPoint = "ExpandEnvironmentStringsW", CharSet = CharSet.Unicode, ExactSpelling = true)]
         internal static extern uint ExpandEnvironmentStrings(string lpSrc, StringBuilder lpDst, int nSize);
 
-        private CheckBoxInitializer checkBoxInitializer;
+        private CheckBoxInitializerBase checkBoxInitializer;
         /// <summary>
         /// チェックボックス表示初期化クラスのミューテータです。
         /// </summary>
-        public CheckBoxInitializer CheckBoxInitializer
+        public CheckBoxInitializerBase CheckBoxInitializer
         {
             get { return checkBoxInitializer; }
         }
@@ -66,7 +67,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
         {
             this.pictureExplorerViewModel = pictureExplorerViewModel;
 
-            this.checkBoxInitializer = new CheckBoxInitializer();
+            this.checkBoxInitializer = new CheckBoxInitializerBase();
             // Saved checked and expanded state are loaded here, before any tree building. Every
             // Compare call in this class depends on them being filled.
             this.checkBoxInitializer.GetFolders();

@@ -4,11 +4,8 @@ using System.Windows.Media.Animation;
 
 using KM_Factory.Exception;
 using KM_Factory.Xml;
-using KM_Factory.Transition;
-using KM_Factory.Member; 
 using KM_PictureViewer.Common;
 using KM_PictureViewer.Common.ViewModel;
-using KM_Factory.Debug;
 using KM_PictureViewer.SlideShow.ViewModel;
 
 namespace KM_PictureViewer.SlideShow.ViewModel {
