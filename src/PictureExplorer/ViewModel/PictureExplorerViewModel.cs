@@ -94,7 +94,7 @@ namespace KM_PictureViewer.PictureExplorer.ViewModel
             catch (ExceptionInformation ei)
             {
                 WriteErrorLog(ei);
-                new ExceptionDialog(ei).ShowDialog();
+                ShowErrorDialog(ei);
             }
 
             SearchCheckedPictures();
@@ -151,6 +151,12 @@ namespace KM_PictureViewer.PictureExplorer.ViewModel
             {
                 elw.Write();
             }
+        }
+
+        private void ShowErrorDialog(ExceptionInformation ei)
+        {
+            ExceptionDialog ed = new ExceptionDialog(ei);
+            ed.ShowDialog();
         }
     }
 }

@@ -98,7 +98,6 @@ namespace KM_PictureViewer.PictureExplorer.ViewModel
                     {
                         elw.Write();
                     }
-                    new ExceptionDialog(ei).ShowDialog();
                 }
             }
         }
