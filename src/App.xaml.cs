@@ -120,7 +120,21 @@ namespace KM_PictureViewer
 	
 		private void StartScreenSaver(string arg)
 		{
+			//パス情報の設定（MainWindowと同じ共通アプリケーションデータフォルダ）
+
+			string cad_path = System.Environment.GetFolderPath(System.Environment.SpecialFolder.CommonApplicationData);
+			ConstantValue.XML_FILE = cad_path + @"\" + ConstantValue.XML_FILE;
+			ConstantValue.LOG_FILE = cad_path + @"\" + ConstantValue.LOG_FILE;
+
 			KM_PictureViewer.SlideShow.MainWindow w = new KM_PictureViewer.SlideShow.MainWindow();
+
+			//スクリーンセーバーの初期化 initializeに失敗したら終了
+
+			if (!w.Initialize())
+			{
+				Shutdown();
+				return;
+			}
 
 			w.WindowStyle = WindowStyle.None;
 			
