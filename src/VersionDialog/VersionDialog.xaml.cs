@@ -13,6 +13,11 @@ namespace KM_PictureViewer.VersionDialog
 		public VersionDialog()
 		{
 			InitializeComponent();
+
+			//プログラム名とバージョンをアセンブリから表示
+			System.Reflection.AssemblyName name = System.Reflection.Assembly.GetExecutingAssembly().GetName();
+			label1.Content = name.Name;
+			label3.Content = "Version " + name.Version;
 		}
 
 		/// <summary>
