@@ -43,10 +43,9 @@ namespace KM_PictureViewer.Option
             }
         }
 
-        private string[] extensions;
+        private string[] extensions = new string[0];
         /// <summary>
-        /// Stays null until Initialize runs. Save iterates it without a null check, so it must be
-        /// assigned before saving.
+        /// Stays empty, as for an empty attribute, when Initialize fails before reading it.
         /// </summary>
         public string[] Extensions
         {

@@ -78,8 +78,7 @@ namespace KM_PictureViewer.Option
         public static readonly DependencyProperty ButtonCancelCommandProperty =
             DependencyProperty.Register("ButtonCancelCommand", typeof(CommandDelegate), typeof(OptionViewViewModel));
         /// <summary>
-        /// Cancel is always enabled, and its handler also calls Save, so cancelling writes the
-        /// current values too.
+        /// Cancel is always enabled, and its handler saves nothing, so the edits are discarded.
         /// </summary>
         public CommandDelegate ButtonCancelCommand
         {
@@ -96,8 +95,7 @@ namespace KM_PictureViewer.Option
         // コマンド実行時に呼び出されるコールバック
         private void ButtonCancelCommandExecuteHandler(object parameter)
         {
-            // 設定値を保存する
-            this.Save();
+            // 設定値は保存しない
         }
 
         //----------------------------------------------------------------------
@@ -133,8 +131,9 @@ namespace KM_PictureViewer.Option
             // Clearing the flag makes the CanExecute handlers for Apply and OK return false until
             // the next change.
             this.isUpdate = false;
-            // Each call adds one more copy of the same handler to CanExecuteTargets. Nothing here
-            // ever removes them.
+            // The handler is removed and added again, so CanExecuteTargets keeps one copy and the
+            // button queries it again.
+            this.ButtonApplyCommand.CanExecuteTargets -= new Func<bool>(this.ButtonApplyCommandCanExecuteHandler);
             this.ButtonApplyCommand.CanExecuteTargets += new Func<bool>(this.ButtonApplyCommandCanExecuteHandler);
         }
 
@@ -607,8 +606,8 @@ namespace KM_PictureViewer.Option
 
             // ボタン Apply のコマンド
             this.ButtonApplyCommand = new CommandDelegate();
-            // Each command gets one CanExecute handler here. ResetButtonState and Apply append
-            // more copies later.
+            // Each command gets one CanExecute handler here. ResetButtonState and Apply remove and
+            // add it again.
             this.ButtonApplyCommand.CanExecuteTargets += new Func<bool>(this.ButtonApplyCommandCanExecuteHandler);
             this.ButtonApplyCommand.ExecuteTargets += new Action<object>(this.ButtonApplyCommandExecuteHandler);
         }
@@ -707,6 +706,9 @@ namespace KM_PictureViewer.Option
                         break;
                     case "4":
                         this.isChecked_Slide = true;
+                        break;
+                    case "5":
+                        this.isChecked_Random = true;
                         break;
                     default :
                         this.isChecked_Flow = true;
@@ -807,7 +809,9 @@ namespace KM_PictureViewer.Option
         private void ResetButtonState()
         {
             this.isUpdate = true;
+            this.ButtonOkCommand.CanExecuteTargets -= new Func<bool>(this.ButtonOkCommandCanExecuteHandler);
             this.ButtonOkCommand.CanExecuteTargets += new Func<bool>(this.ButtonOkCommandCanExecuteHandler);
+            this.ButtonApplyCommand.CanExecuteTargets -= new Func<bool>(this.ButtonApplyCommandCanExecuteHandler);
             this.ButtonApplyCommand.CanExecuteTargets += new Func<bool>(this.ButtonApplyCommandCanExecuteHandler);
         }
 
@@ -851,8 +855,8 @@ namespace KM_PictureViewer.Option
             }
             this.optionViewModel.Extensions = sb.ToString().Split( new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 
-            // Only flow, pan, zoom and slide map to "1" to "4". None checked gives an empty array,
-            // which is saved empty and reloads as all four.
+            // Flow, pan, zoom, slide and random map to "1" to "5". None checked gives an empty
+            // array, which is saved empty and reloads as all four.
             StringBuilder sb2 = new StringBuilder();
             if (true == this.isChecked_Flow)
             {
@@ -869,6 +873,10 @@ namespace KM_PictureViewer.Option
             if (true == this.isChecked_Slide)
             {
                 sb2.Append("4;");
+            }
+            if (true == this.isChecked_Random)
+            {
+                sb2.Append("5;");
             }
             this.optionViewModel.HowDisplay = sb2.ToString().Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 

@@ -30,6 +30,7 @@ namespace KM_PictureViewer.Tests
                 dialog.IsChecked_Gif = false;
                 dialog.IsChecked_Pan = false;
                 dialog.IsChecked_Slide = false;
+                dialog.IsChecked_Random = true;
                 dialog.IsCheckedSearch = false;
                 dialog.IsCheckedNonSearch = true;
                 dialog.MaxCountIndex = 5;
@@ -39,11 +40,11 @@ namespace KM_PictureViewer.Tests
 
                 Assert.Equal(".jpg;.png;", Read("option/picure-list/search", "extensions"));
                 Assert.Equal("false", Read("option/picure-list/search", "sub-folder"));
-                Assert.Equal("1;3;", Read("option/slide-show/picture-display", "how"));
+                Assert.Equal("1;3;5;", Read("option/slide-show/picture-display", "how"));
 
                 OptionViewModel option = new OptionViewModel();
                 Assert.Equal(new[] { ".jpg", ".png" }, option.Extensions);
-                Assert.Equal(new[] { "1", "3" }, option.HowDisplay);
+                Assert.Equal(new[] { "1", "3", "5" }, option.HowDisplay);
                 Assert.Equal(5, option.MaxCountIndex);
                 Assert.Equal(2, option.TimeIndex);
                 Assert.Equal(7, option.Angle);
@@ -54,7 +55,12 @@ namespace KM_PictureViewer.Tests
                 Assert.False(dialog.IsChecked_Gif);
                 Assert.True(dialog.IsChecked_Zoom);
                 Assert.False(dialog.IsChecked_Slide);
+                Assert.True(dialog.IsChecked_Random);
                 Assert.Equal(7, dialog.Angle);
+
+                dialog.Angle = 3;
+                dialog.ButtonCancelCommand.Execute(null);
+                Assert.Equal("7", Read("option/slide-show/picture-display", "angle"));
             }
         }
 
