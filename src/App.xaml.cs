@@ -28,8 +28,9 @@ namespace KM_PictureViewer
 				if (e.Args.Length >= 1)
 				{
 					// Only the first argument picks the mode. It is lowered with the invariant
-					// culture, so "/C" and "/c" match in every locale.
-					switch (e.Args[0].ToLower(System.Globalization.CultureInfo.InvariantCulture))
+					// culture, so "/C" and "/c" match in every locale, and a window handle that
+					// follows a colon, as in "/c:1234", is cut off.
+					switch (e.Args[0].ToLower(System.Globalization.CultureInfo.InvariantCulture).Split(':')[0])
 					{
 						case "/c":
 							//スクリーンセーバー設定 
@@ -140,22 +141,29 @@ namespace KM_PictureViewer
 			
 			System.Windows.Forms.Screen[] screens = System.Windows.Forms.Screen.AllScreens; //電源Offのスクリーンは含まない
 
-			int w_val = 0;
-			int h_val = 0;
+			int l_val = 0;
+			int t_val = 0;
+			int r_val = 0;
+			int b_val = 0;
 			
 			for (int i = 0; screens.Length > i; i++)
 			{
 				System.Drawing.Rectangle screen = screens[i].Bounds;
-				w_val += screen.Width;
-				h_val += screen.Height;
+				l_val = Math.Min(l_val, screen.Left);
+				t_val = Math.Min(t_val, screen.Top);
+				r_val = Math.Max(r_val, screen.Right);
+				b_val = Math.Max(b_val, screen.Bottom);
 			}
 
-			// Widths and heights are each summed over all screens. Two 1920x1080 screens give 3840
-			// by 2160, so the window is 3854 by 2174 placed at -7, reaching 7 past each edge.
-			w.Width = w_val + 14;
-			w.Height = h_val + 14;
-			w.Top = -7;
-			w.Left = -7;
+			// The window covers the box around all screens, negative offsets included. Two
+			// 1920x1080 screens side by side give 3840 by 1080, so the window is 3854 by 1094
+			// placed at -7, reaching 7 past each edge. scale turns the screens' pixels into
+			// device-independent units.
+			double scale = SystemParameters.PrimaryScreenWidth / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+			w.Width = (r_val - l_val) * scale + 14;
+			w.Height = (b_val - t_val) * scale + 14;
+			w.Top = t_val * scale - 7;
+			w.Left = l_val * scale - 7;
 
 			//子ウィンドウを常に前面表示にする。
 

@@ -195,7 +195,7 @@ namespace KM_PictureViewer
 					string appendFlag = string.Empty;
 					// Whichever branch runs, LOG_APPEND leaves this block false, so the start
 					// entry replaces the log file. Later writes pass true and append.
-					if (xml.GetNodeAttributeString("option/log", "write", out appendFlag))
+					if (xml.GetNodeAttributeString("option/log", "mode", out appendFlag))
 					{
 						// 設定ファイルで指示があれば、ログ追加モードをセットする 
 
@@ -638,10 +638,12 @@ namespace KM_PictureViewer
 
 			//オプション設定ウィンドウをマウスポインターの位置へ
 			System.Drawing.Point p = System.Windows.Forms.Cursor.Position;
-			// The dialog's top-left corner goes to the pointer, read in screen pixels.
-			ov.Left = p.X;
+			// The dialog's top-left corner goes to the pointer, read in screen pixels and turned
+			// into this window's device-independent units.
+			System.Windows.Media.Matrix fromDevice = PresentationSource.FromVisual(this).CompositionTarget.TransformFromDevice;
+			ov.Left = p.X * fromDevice.M11;
 			p = System.Windows.Forms.Cursor.Position;
-			ov.Top = p.Y;
+			ov.Top = p.Y * fromDevice.M22;
 
 			//オプションウィンドウを表示
 			bool? dr = ov.ShowDialog();
@@ -728,6 +730,10 @@ namespace KM_PictureViewer
 
 		#endregion Dependency Properties
 
+		/// <summary>
+		/// ファイル＞終了 のハンドラー </summary>
+		private EventHandler ExitHandler;
+
 		#region Constructor
 
 		/// <summary>
@@ -755,9 +761,9 @@ namespace KM_PictureViewer
 		public void SetMenuCommandEnable(MainWindow mainWindow)
 		{		
 			//ファイル＞終了
-			EventHandler ExitHandler = null;
-			// The handler is declared null first so the lambda can refer to itself. It
-			// unsubscribes before closing, so a repeated Request cannot close the window twice.
+			// The handler is kept in a field so the lambda can refer to itself, and so
+			// SetMenuCommandDisenable removes this same one. It unsubscribes before closing, so a
+			// repeated Request cannot close the window twice.
 			ExitHandler = ((c, e) =>
 			{
 				Request -= ExitHandler;
@@ -771,13 +777,6 @@ namespace KM_PictureViewer
 		public void SetMenuCommandDisenable(MainWindow mainWindow)
 		{
 			//ファイル＞終了
-			EventHandler ExitHandler = null;
-			ExitHandler = ((c, e) =>
-			{
-				Request -= ExitHandler;
-
-				mainWindow.Close();
-			});			
 			Request -= ExitHandler;
 		}
 
@@ -816,7 +815,8 @@ namespace KM_PictureViewer
 		{
 			// The copy runs only after OK. The executable is written under the .scr name Windows
 			// uses for screensavers, with its library beside it, and existing files are
-			// overwritten. Source names are relative to the current directory.
+			// overwritten. Source names are taken from the program's own folder. A failed copy
+			// (no administrator rights, say) is logged and shown.
 			if (MessageBox.Show("スクリーンセーバーの設定を行います。", "MainWindowViewModel_001", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
 			{
 				string mine = "KM_PictureViewer.exe";
@@ -824,12 +824,26 @@ namespace KM_PictureViewer
 				string kmCom = "KM_Factory.dll";
 
 				string system = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
+				string own = AppDomain.CurrentDomain.BaseDirectory;
 
-				
-				File.Copy(mine, system + @"\" + ftype, true);
+				try
+				{
+					File.Copy(Path.Combine(own, mine), system + @"\" + ftype, true);
 
-				File.Copy(kmCom, system + @"\" + kmCom, true);
+					File.Copy(Path.Combine(own, kmCom), system + @"\" + kmCom, true);
+				}
+				catch (System.Exception y)
+				{ //catch内 例外発生後の処理
 
+					ExceptionInformation x = new ExceptionInformation(5, "MainWindowViewModel_002", "スクリーンセーバーの設定に失敗", y);
+					using (ExceptionLogWriter elw = new ExceptionLogWriter(x, ConstantValue.LOG_FILE, ConstantValue.LOG_WRITE))
+					{
+						elw.Write();
+					}
+
+					ExceptionDialog ed = new ExceptionDialog(x);
+					ed.ShowDialog();
+				}
 			}
 
 		}

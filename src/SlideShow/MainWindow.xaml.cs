@@ -67,32 +67,39 @@ namespace KM_PictureViewer.SlideShow {
 				case "Max":
 					System.Windows.Forms.Screen[] screens =System.Windows.Forms.Screen.AllScreens;
 					// The window is placed on the chosen monitor's bounds, so it covers that
-					// monitor and nothing else.
-					this.Top = screens[monitarNo - 1].Bounds.Y;
-					this.Left = screens[monitarNo - 1].Bounds.X;
-					this.Width = screens[monitarNo - 1].Bounds.Width;
-					this.Height = screens[monitarNo - 1].Bounds.Height;
+					// monitor and nothing else. Bounds are in pixels, so scale turns them into
+					// device-independent units.
+					double scale = SystemParameters.PrimaryScreenWidth / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+					this.Top = screens[monitarNo - 1].Bounds.Y * scale;
+					this.Left = screens[monitarNo - 1].Bounds.X * scale;
+					this.Width = screens[monitarNo - 1].Bounds.Width * scale;
+					this.Height = screens[monitarNo - 1].Bounds.Height * scale;
 					this.WindowStyle = WindowStyle.None;
 					this.Topmost = true;
 					break;
 				case "AllMonitar":
 					this.WindowStyle = WindowStyle.None;
 					System.Windows.Forms.Screen[] screens2 = System.Windows.Forms.Screen.AllScreens;
-					int width = 0;
-					int height = 0;
-					// Widths and heights are both summed, so the result covers a box as wide as
-					// all screens side by side and as tall as all stacked; for two 1920x1080
-					// screens it is 3840 by 2160.
+					int left = 0;
+					int top = 0;
+					int right = 0;
+					int bottom = 0;
+					// The result covers the box around all screens, negative offsets included;
+					// for two 1920x1080 screens side by side it is 3840 by 1080.
 					for (int i = 0; i < screens2.Length; i++) {
 						System.Drawing.Rectangle rectangle = screens2[i].Bounds;
-						width += rectangle.Width;
-						height += rectangle.Height;
+						left = Math.Min(left, rectangle.Left);
+						top = Math.Min(top, rectangle.Top);
+						right = Math.Max(right, rectangle.Right);
+						bottom = Math.Max(bottom, rectangle.Bottom);
 					}
 					// The extra 14 pixels and the offset of -7 at top and left widen the window by
-					// 7 pixels on each side.
-					this.Width = width + 14;
-					this.Height = height + 14;
-					this.Top = -7; this.Left = -7;
+					// 7 pixels on each side; the box is scaled from pixels to device-independent
+					// units as in the "Max" case.
+					double scale2 = SystemParameters.PrimaryScreenWidth / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
+					this.Width = (right - left) * scale2 + 14;
+					this.Height = (bottom - top) * scale2 + 14;
+					this.Top = top * scale2 - 7; this.Left = left * scale2 - 7;
 					this.Topmost = true;
 					break;
 			}
@@ -119,10 +126,9 @@ namespace KM_PictureViewer.SlideShow {
 						}
 					}
 					String write_option;
-					// This reads the same "write" attribute again, so "override" chooses overwrite
-					// mode only here; but the branch above has already returned for any value
-					// other than "true", so LOG_APPEND ends up true whenever this line is reached.
-					if( parser.GetNodeAttributeString( "option/log", "write", out write_option ) ) {
+					// The "mode" attribute chooses the log mode: "override" overwrites, any other
+					// value appends.
+					if( parser.GetNodeAttributeString( "option/log", "mode", out write_option ) ) {
 						if( write_option == "override" ) {
 							ConstantValue.LOG_APPEND = false;
 						} else {
@@ -201,8 +207,8 @@ namespace KM_PictureViewer.SlideShow {
 		/// ウィンドウが閉じた時に発生します。
 		/// </summary>
 		private void Window_Closed( object sender, EventArgs e ) {
-			//変更した座標を保存します
-			SaveWindowPosition();
+			//変更した座標を保存します（全画面のモードでは、等倍の座標を残します）
+			if( this.WindowStyle != WindowStyle.None ) SaveWindowPosition();
 			//終了ログを書き込みます
 			WriteEndtLog();
 		}

@@ -94,8 +94,8 @@ namespace KM_PictureViewer.SlideShow {
 			FlowPictureView flowPictureView;  OpacityPictureView opacityPictureView;
 			ZoomPictureView zoomPictureView; SlidePictureView slidePictureView;
 			int numberDisplay = howDisplay.Length;
-			// The upper bound of Next is exclusive, so every entry of howDisplay can be chosen; an
-			// empty list makes this throw.
+			// The upper bound of Next is exclusive, so every entry of howDisplay can be chosen;
+			// Initialize never leaves the list empty.
 			int displayMethodIndex = random.Next( 0, numberDisplay );
 			switch( howDisplay[ displayMethodIndex ] ) {
 				case "1":
@@ -154,10 +154,11 @@ namespace KM_PictureViewer.SlideShow {
 						background = backgroundColor;
 					}
 					String displayMethod = String.Empty;
-					// A missing attribute must leave displayMethod as the empty string, so the
-					// split below yields an empty list.
+					// A missing or empty attribute gives an empty list, which means all four
+					// methods, as in the options dialog.
 					parser.GetNodeAttributeString( "option/slide-show/picture-display", "how", out displayMethod );
 					howDisplay = displayMethod.Split( new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries );
+					if( howDisplay.Length == 0 ) howDisplay = new String[] { "1", "2", "3", "4" };
 
 					int maxCountIndex;
 					// maxCountIndex is an exponent: pictureMax becomes 2 to that power, so 3 gives

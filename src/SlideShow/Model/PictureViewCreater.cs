@@ -402,10 +402,12 @@ namespace KM_PictureViewer.SlideShow.Model
                 spvm.BorderThickness = 5;
                 spvm.ImagePath = picture.Path;
                 //表示される画像のサイズから幅を取得
-                System.Drawing.Bitmap img = new System.Drawing.Bitmap(spvm.ImagePath);
-                spvm.ImageWidth = img.Width;
-                //高さは上下に隠れる画像の20%と表示される高さの80%
-                spvm.ImageHeight = (img.Height / 100) * 120;
+                using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(spvm.ImagePath))
+                {
+                    spvm.ImageWidth = img.Width;
+                    //高さは上下に隠れる画像の20%と表示される高さの80%
+                    spvm.ImageHeight = img.Height * 120 / 100;
+                }
                 // Slide points stay between 0 and just under the screen size, with no negative
                 // offset unlike the other views.
                 spvm.CanvasLeftStart = random.Next(0,(int)screenWidth);

@@ -100,11 +100,11 @@ namespace KM_PictureViewer.SlideShow.ViewModel
         {
             get 
             {
-                // Every read opens the file at ImagePath as a new Bitmap and returns a tenth of
-                // its pixel width, so the value passed to the setter is never returned. Integer
-                // division truncates: a 1234 px wide image gives 123.
-                System.Drawing.Bitmap img = new System.Drawing.Bitmap(ImagePath);
-                return img.Width / 10; }
+                // Every read opens the file at ImagePath as a new Bitmap, disposed at once, and
+                // returns a tenth of its pixel width, so the value passed to the setter is never
+                // returned. Integer division truncates: a 1234 px wide image gives 123.
+                using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(ImagePath))
+                    return img.Width / 10; }
             set
             {
                 fromWidth = value;
@@ -118,10 +118,10 @@ namespace KM_PictureViewer.SlideShow.ViewModel
         {
             get
             {
-                // Every read reopens the image file and returns its full pixel width, so the value
-                // passed to the setter is never returned.
-                System.Drawing.Bitmap img = new System.Drawing.Bitmap(ImagePath);
-                return img.Width; }
+                // Every read reopens the image file, disposed at once, and returns its full pixel
+                // width, so the value passed to the setter is never returned.
+                using (System.Drawing.Bitmap img = new System.Drawing.Bitmap(ImagePath))
+                    return img.Width; }
             set
             {
                 toWidth = value;
