@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using Microsoft.Win32;
 using KM_Factory.ButtonUIOpenIcon;
 using KM_PictureViewer.PictureExplorer.Model;
 using KM_PictureViewer.PictureExplorer.ViewModel;
@@ -47,6 +48,15 @@ namespace KM_PictureViewer.Tests
                 Assert.False(shellFolders[5].IsExpanded);
                 Assert.Equal(2, explorer.CheckedPictures.Count);
                 Assert.Single(explorer.SelectedPictures);
+
+                // A shell folder that the registry does not name (3D Objects on newer systems)
+                // gets no node, and the rest of the tree is still built.
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders", true))
+                {
+                    key.DeleteValue("{31C0DD25-9439-4F12-BF41-7FF4EDA38722}");
+                }
+                shellFolders = new FolderTreeModel(explorer).GetDesktopTreeViewItemViewModels()[0].ChildTreeViewItems[2].ChildTreeViewItems;
+                Assert.Equal(new[] { "ダウンロード", "デスクトップ" }, shellFolders.Take(2).Select(i => i.PathCharacter));
             }
         }
 

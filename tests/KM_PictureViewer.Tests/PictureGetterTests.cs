@@ -45,6 +45,15 @@ namespace KM_PictureViewer.Tests
                 {
                     Assert.Equal((indexes[i - 1] + 2) % 3, indexes[i]);
                 }
+
+                // By file name, pictures of the same name in two subfolders are both kept, also
+                // when the list is made again.
+                settings.MakeFolder(System.IO.Path.Combine("pictures", "x"), "a.jpg");
+                getter = Found(folder);
+                getter.CreatePictureList(PictureGetter.SEAQUENCE_FILE, PictureGetter.ASENDING);
+                Assert.Equal(new[] { "a.jpg", "a.jpg", "b.png", "c.JPG" }, Next(getter, 4));
+                getter.CreatePictureList(PictureGetter.SEAQUENCE_FILE, PictureGetter.ASENDING);
+                Assert.Equal(new[] { "a.jpg", "a.jpg", "b.png", "c.JPG" }, Next(getter, 4));
             }
         }
 

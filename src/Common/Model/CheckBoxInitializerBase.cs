@@ -17,10 +17,10 @@ namespace KM_PictureViewer.Common.Model
 	{
 		#region クラス変数(static fields)
 		/// <summary>
-		/// Null until GetFolders has run. Clear, Compare, AddFolder, RemoveFolder and SaveFolders
-		/// read it without a null check, so GetFolders must come first.
+		/// Empty until GetFolders has read the config file, so Clear, Compare, AddFolder,
+		/// RemoveFolder and SaveFolders work even when that read fails or has not run.
 		/// </summary>
-		static private List<CheckBoxState> checkedFolders = null;
+		static private List<CheckBoxState> checkedFolders = new List<CheckBoxState>();
 
 		#endregion
 
@@ -73,6 +73,7 @@ namespace KM_PictureViewer.Common.Model
 
 								string fullPath;
 								string state;
+								// An entry that lacks its path or state is skipped.
 								if ((sxp.GetNodeAttributeString("option/folder-tree/is-checked-folder/" + fNo, "path", out fullPath)) && (sxp.GetNodeAttributeString("option/folder-tree/is-checked-folder/" + fNo, "state", out state)))
 								{
 
@@ -95,8 +96,8 @@ namespace KM_PictureViewer.Common.Model
 									}
 									#endregion
 
+									checkedFolders.Add(new CheckBoxState(fullPath, b));
 								}
-								checkedFolders.Add(new CheckBoxState(fullPath, b));
 							}
 						}
 					}
@@ -191,9 +192,8 @@ namespace KM_PictureViewer.Common.Model
 		{
 			for (int i = 0; i < checkedFolders.Count; i++)
 			{
-				// Matches by prefix rather than equality, and removes only the first matching
-				// entry.
-				if (checkedFolders[i].FullPath.StartsWith(checkedFolder))
+				// Matches the exact path, as AddFolder and Compare do, and removes only that entry.
+				if (checkedFolders[i].FullPath == checkedFolder)
 				{
 					checkedFolders.RemoveAt(i);
 					return true;

@@ -24,6 +24,8 @@ namespace KM_PictureViewer.Common.Model
 		private int sortOrder = SORT_RANDAM;
 
 		Random random;
+		// ランダムの並び替えで画像ごとに一度だけ引いた乱数
+		Dictionary<Picture, int> randomKeys = new Dictionary<Picture, int>();
 
 
 		public int SortItem
@@ -57,9 +59,13 @@ namespace KM_PictureViewer.Common.Model
 			// ランダム
 			if (this.sortOrder == SORT_RANDAM)
 			{
-				// Random ignores the field. Next(-1, 1) returns only -1 or 0, because the upper
-				// bound is exclusive.
-				return this.random.Next(-1, 1);
+				// Random ignores the field. Each picture draws its random key once, so the order
+				// stays the same through a whole sort.
+				if (!this.randomKeys.ContainsKey(pictureA))
+					this.randomKeys[pictureA] = this.random.Next();
+				if (!this.randomKeys.ContainsKey(pictureB))
+					this.randomKeys[pictureB] = this.random.Next();
+				return this.randomKeys[pictureA].CompareTo(this.randomKeys[pictureB]);
 			}
 
 			// 並び替え項目

@@ -79,9 +79,8 @@ namespace KM_PictureViewer.Common.Model
 
 		SortedList<object, Picture> pathSortedPictures = new SortedList<object, Picture>();
 		/// <summary>
-		/// Each list is keyed by its field, so SortedList keeps it in ascending key order.
-		/// SortedList.Add throws on a duplicate key, e.g. two files with the same name, time or
-		/// size.
+		/// Each list is keyed by its field and then the path, so SortedList keeps it in ascending
+		/// field order, and two files with the same name, time or size both stay in it.
 		/// </summary>
 		SortedList<object, Picture> fileSortedPictures = new SortedList<object, Picture>();
 		SortedList<object, Picture> updateSortedPictures = new SortedList<object, Picture>();
@@ -135,12 +134,12 @@ namespace KM_PictureViewer.Common.Model
 
 
 			#region 次の画像のインデックス
-			// Descending and random start from the last index, e.g. 9 for 10 pictures. GetNext
-			// moves the index before reading it. Ascending keeps whatever index was left from
-			// earlier calls.
+			// Descending and random start past the last index, e.g. 10 for 10 pictures. GetNext
+			// moves the index before reading it, so descending begins with the last picture.
+			// Ascending keeps whatever index was left from earlier calls.
 			if ((this.sequence == DESCENDING) || (this.sequence == RANDOM))		// 降順、ランダムのみ開始位置を最後にする
 			{
-				this.index = this.pathSortedPictures.Count - 1;
+				this.index = this.pathSortedPictures.Count;
 			}
 			#endregion
 		}
@@ -340,11 +339,12 @@ namespace KM_PictureViewer.Common.Model
 		private void CreateFileSortedList()
 		{
 			this.pathSortedPictures = this.Pictures;
+			this.fileSortedPictures.Clear();
 			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
 			while (list.MoveNext())
 			{
 				Picture picture = list.Current.Value;
-				this.fileSortedPictures.Add(picture.FileName, picture);
+				this.fileSortedPictures.Add(Tuple.Create(picture.FileName, picture.Path), picture);
 			}
 		}
 
@@ -352,11 +352,12 @@ namespace KM_PictureViewer.Common.Model
 		private void CreateUpdateSortedList()
 		{
 			this.pathSortedPictures = this.Pictures;
+			this.updateSortedPictures.Clear();
 			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
 			while (list.MoveNext())
 			{
 				Picture picture = list.Current.Value;
-				this.updateSortedPictures.Add(picture.LastUpdate, picture);
+				this.updateSortedPictures.Add(Tuple.Create(picture.LastUpdate, picture.Path), picture);
 			}
 		}
 
@@ -364,11 +365,12 @@ namespace KM_PictureViewer.Common.Model
 		private void CreateSizeSortedList()
 		{
 			this.pathSortedPictures = this.Pictures;
+			this.sizeSortedPictures.Clear();
 			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
 			while (list.MoveNext())
 			{
 				Picture picture = list.Current.Value;
-				this.sizeSortedPictures.Add(picture.Size, picture);
+				this.sizeSortedPictures.Add(Tuple.Create(picture.Size, picture.Path), picture);
 			}
 		}
 	}

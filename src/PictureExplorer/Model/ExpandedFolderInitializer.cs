@@ -18,9 +18,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
     public class ExpandedFolderInitializer
     {
         /// <summary>
-        /// Static, so every instance shares and changes the same list.
+        /// Static, so every instance shares and changes the same list. It is empty until
+        /// GetFolders has read the config file, so the other methods work even when that read
+        /// fails or has not run.
         /// </summary>
-        static List<string> ExpandedFolders;
+        static List<string> ExpandedFolders = new List<string>();
 
         public ExpandedFolderInitializer()
         {

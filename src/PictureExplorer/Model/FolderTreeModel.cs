@@ -227,8 +227,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
             try
             {
                 List<CD.TreeViewItemViewModel> loginUserViewModels = new List<CD.TreeViewItemViewModel>();
-                // This path is fixed and does not follow the system drive or a moved Users folder.
-                string path = "C:\\Users\\Public";
+                // The public folder is read from the system, so it follows the system drive and a
+                // moved Users folder.
+                string path = Environment.GetEnvironmentVariable("PUBLIC");
                 string folderName = new DirectoryInfo(path).Name;
 
                 CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
@@ -291,8 +292,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 try
                 {
                     regKeyName = @"Software\Microsoft\Windows\CurrentVersion\Explorer\User Shell Folders";
-                    // A missing value returns null, so the cast gives a null path, not "". The
-                    // Compare calls and the node constructor below then receive null.
+                    // A missing value returns null, so the cast gives a null path, not "".
                     valueName = @"{31C0DD25-9439-4F12-BF41-7FF4EDA38722}";
 
                     //パスレジストリキーを開く
@@ -306,12 +306,15 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 }
                 catch (Exception exceptionInfo)
                 {
-                    // If the key or value is missing, the user sees a message box and path stays
-                    // "". The node is still built with an empty path, and
-                    // GetSubFolderTreeViewItems then fails on it.
+                    // If the key is missing, the user sees a message box and path stays "".
                     MessageBox.Show(exceptionInfo.Message);
                 }
                 #endregion
+
+                // A missing value or a failed read leaves no path, and the folder then gets no
+                // node, so the rest of the tree is still built.
+                if (string.IsNullOrEmpty(path))
+                    return _3DObjectFolderViewModels;
 
                 // Saved expanded and checked state are looked up by the raw registry path. The
                 // path must match how the initializers stored it.
@@ -369,6 +372,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 }
                 #endregion
 
+                if (string.IsNullOrEmpty(path))
+                    return downloadFolderViewModels;
+
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
@@ -422,6 +428,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                     MessageBox.Show(exceptionInfo.Message);
                 }
                 #endregion
+
+                if (string.IsNullOrEmpty(path))
+                    return desktopFolderViewModels;
 
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
@@ -477,6 +486,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 }
                 #endregion
 
+                if (string.IsNullOrEmpty(path))
+                    return documentsFolderViewModels;
+
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
@@ -530,6 +542,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                     MessageBox.Show(exceptionInfo.Message);
                 }
                 #endregion
+
+                if (string.IsNullOrEmpty(path))
+                    return picturesFolderViewModels;
 
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
@@ -585,6 +600,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 }
                 #endregion
 
+                if (string.IsNullOrEmpty(path))
+                    return videosFolderViewModels;
+
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
@@ -638,6 +656,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                     MessageBox.Show(exceptionInfo.Message);
                 }
                 #endregion
+
+                if (string.IsNullOrEmpty(path))
+                    return musicFolderViewModels;
 
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
@@ -815,8 +836,6 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
                 // The DirectoryInfo constructor throws on an empty or malformed path. That error
                 // is turned into FolderTreeModel_008 by the outer catch rather than the inner one.
-                // This covers the empty path the shell folder methods pass on when the registry
-                // read fails.
                 DirectoryInfo info = new DirectoryInfo(viewModel.FullPath);
 
                 try
@@ -919,8 +938,10 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 if (hiddenString != IntPtr.Zero)
                 {
                     // LoadString overwrites resource with the localized name. If the id is not
-                    // found, the buffer is left holding whatever the earlier steps wrote.
-                    FolderTreeModel.LoadString(hiddenString, resourceId, resource, resource.Capacity);
+                    // found, it returns 0 and the buffer, still holding the module path, is
+                    // emptied.
+                    if (FolderTreeModel.LoadString(hiddenString, resourceId, resource, resource.Capacity) == 0)
+                        resource.Clear();
                     FolderTreeModel.FreeLibrary(hiddenString);
                 }
             }
