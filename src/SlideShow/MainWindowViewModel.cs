@@ -175,6 +175,8 @@ namespace KM_PictureViewer.SlideShow {
 				//Viewオブジェクト生成できるかどうか確認するのにモデルを生成して一度破棄します
 				for( int i = 0; i < howDisplay.Length; i++ ) {
 					switch( howDisplay[ i ] ) {
+						// Random ("5") shows flow or opacity views, so it is checked as flow is.
+						case "5":
 						case "1":
 							if( viewCreater.GetNextFlowPictureView( mainWindow.Width, mainWindow.Height ) == null ) {
 								MessageBox.Show( "表示すべき画像が選択されてません。", "MainWindowViewModel_001", MessageBoxButton.OK, MessageBoxImage.Asterisk );
