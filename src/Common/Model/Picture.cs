@@ -32,9 +32,9 @@ namespace KM_PictureViewer.Common.Model
 		{
 			get
 			{
-				// Opens the file anew on every read, for reading only, decodes it as JPEG and
-				// returns only its embedded thumbnail.
-				using (FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read))
+				// Opens the file anew on every read, for reading only and while others may have it
+				// open, decodes it as JPEG and returns only its embedded thumbnail.
+				using (FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				{
 					JpegBitmapDecoder decorder = new JpegBitmapDecoder(fs, BitmapCreateOptions.None, BitmapCacheOption.Default);
 					return decorder.Thumbnail;
