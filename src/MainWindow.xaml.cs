@@ -491,14 +491,14 @@ namespace KM_PictureViewer
 
 				if (ss.Initialize())
 				{
-					ss.SetScreenSaver("Normal");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_NORMAL);
 					ss.Show();
 				}
 				else
 				{
 					// When Initialize fails, the window still gets its mode, then is closed
 					// without ever being shown.
-					ss.SetScreenSaver("Normal");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_NORMAL);
 					ss.Close();
 
 				}
@@ -544,11 +544,11 @@ namespace KM_PictureViewer
 				{
 					// Only the sub-items built in AddMaxSizeMenuItem use this handler, so sender
 					// is a MenuItem carrying a boxed int monitor number. MonitarNo is set before
-					// SetScreenSaver("Max").
+					// SetScreenSaver(SLIDE_SHOW_MAX).
 					int clickObj = (int)((MenuItem)sender).CommandParameter;
 
 					ss.MonitarNo = clickObj;
-					ss.SetScreenSaver("Max");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_MAX);
 					ss.Show();
 				}
 				else
@@ -557,7 +557,7 @@ namespace KM_PictureViewer
 					int clickObj = (int)((MenuItem)sender).CommandParameter;
 					
 					ss.MonitarNo = clickObj;
-					ss.SetScreenSaver("Max");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_MAX);
 					ss.Close();
 
 				}
@@ -601,12 +601,12 @@ namespace KM_PictureViewer
 				if (ss.Initialize())
 				{
 
-					ss.SetScreenSaver("AllMonitar");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_ALL_MONITOR);
 					ss.Show();
 				}
 				else
 				{
-					ss.SetScreenSaver("AllMonitar");
+					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_ALL_MONITOR);
 					ss.Close();
 
 				}

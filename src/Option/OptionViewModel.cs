@@ -63,7 +63,7 @@ namespace KM_PictureViewer.Option
         /// Defaults to all four slideshow effects. Initialize only replaces this when the "how"
         /// attribute is non-empty, so a missing or empty attribute keeps every effect on.
         /// </summary>
-        private string[] howDisplay = new string[] { "1", "2", "3", "4" };
+        private string[] howDisplay = new string[] { ConstantValue.SLIDE_SHOW_FLOW, ConstantValue.SLIDE_SHOW_PAN, ConstantValue.SLIDE_SHOW_ZOOM, ConstantValue.SLIDE_SHOW_SLIDE };
         public string[] HowDisplay
         {
             get

@@ -619,7 +619,7 @@ namespace KM_PictureViewer.Option
         private void Initialize()
         {
             // サブフォルダの検索オプションの初期化
-            if ("true" == this.optionViewModel.SubFolder)
+            if (ConstantValue.SEARCH_SUB_FOLDER == this.optionViewModel.SubFolder)
             {
                 // Exactly one of the two radio flags is set. Any SubFolder text other than "true"
                 // selects non-search.
@@ -652,22 +652,22 @@ namespace KM_PictureViewer.Option
                 string value = extensions[i];
                 switch (value)
                 {
-                    case ".jpg":
+                    case ConstantValue.EXTENSION_JPG:
                         this.isChecked_Jpg = true;
                         break;
-                    case ".jpeg":
+                    case ConstantValue.EXTENSION_JPEG:
                         this.isChecked_Jpeg = true;
                         break;
-                    case ".bmp":
+                    case ConstantValue.EXTENSION_BMP:
                         this.isChecked_Bmp = true;
                         break;
-                    case ".png":
+                    case ConstantValue.EXTENSION_PNG:
                         this.isChecked_Png = true;
                         break;
-                    case ".gif":
+                    case ConstantValue.EXTENSION_GIF:
                         this.isChecked_Gif = true;
                         break;
-                    case ".tiff":
+                    case ConstantValue.EXTENSION_TIFF:
                         this.isChecked_Tiff = true;
                         break;
                     default:
@@ -695,19 +695,19 @@ namespace KM_PictureViewer.Option
             {
                 switch (howDisplay[i])
                 {
-                    case "1":
+                    case ConstantValue.SLIDE_SHOW_FLOW:
                         this.isChecked_Flow = true;
                         break;
-                    case "2":
+                    case ConstantValue.SLIDE_SHOW_PAN:
                         this.isChecked_Pan = true;
                         break;
-                    case "3":
+                    case ConstantValue.SLIDE_SHOW_ZOOM:
                         this.isChecked_Zoom = true;
                         break;
-                    case "4":
+                    case ConstantValue.SLIDE_SHOW_SLIDE:
                         this.isChecked_Slide = true;
                         break;
-                    case "5":
+                    case ConstantValue.SLIDE_SHOW_RANDOM:
                         this.isChecked_Random = true;
                         break;
                     default :
@@ -823,7 +823,7 @@ namespace KM_PictureViewer.Option
         {
             // Only isCheckedSearch decides the value, so the stored value is "true" or "false" and
             // nothing else.
-            this.optionViewModel.SubFolder = (true == this.isCheckedSearch) ? "true" : "false" ;
+            this.optionViewModel.SubFolder = (true == this.isCheckedSearch) ? ConstantValue.SEARCH_SUB_FOLDER : ConstantValue.SEARCH_SUB_FOLDER_NOT;
 
             // Extensions are appended as ".ext;" pieces and then split with RemoveEmptyEntries.
             // For example, jpg and gif give ".jpg;.gif;" and then [".jpg", ".gif"], and none
@@ -831,27 +831,27 @@ namespace KM_PictureViewer.Option
             StringBuilder sb = new StringBuilder();
             if (true == this.isChecked_Jpg)
             {
-                sb.Append(".jpg;");
+                sb.Append(ConstantValue.EXTENSION_JPG + ";");
             }
             if (true == this.isChecked_Jpeg)
             {
-                sb.Append(".jpeg;");
+                sb.Append(ConstantValue.EXTENSION_JPEG + ";");
             }
             if (true == this.isChecked_Bmp)
             {
-                sb.Append(".bmp;");
+                sb.Append(ConstantValue.EXTENSION_BMP + ";");
             }
             if (true == this.isChecked_Png)
             {
-                sb.Append(".png;");
+                sb.Append(ConstantValue.EXTENSION_PNG + ";");
             }
             if (true == this.isChecked_Tiff)
             {
-                sb.Append(".tiff;");
+                sb.Append(ConstantValue.EXTENSION_TIFF + ";");
             }
             if (true == this.isChecked_Gif)
             {
-                sb.Append(".gif;");
+                sb.Append(ConstantValue.EXTENSION_GIF + ";");
             }
             this.optionViewModel.Extensions = sb.ToString().Split( new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 
@@ -860,23 +860,23 @@ namespace KM_PictureViewer.Option
             StringBuilder sb2 = new StringBuilder();
             if (true == this.isChecked_Flow)
             {
-                sb2.Append("1;");
+                sb2.Append(ConstantValue.SLIDE_SHOW_FLOW + ";");
             }
             if (true == this.isChecked_Pan)
             {
-                sb2.Append("2;");
+                sb2.Append(ConstantValue.SLIDE_SHOW_PAN + ";");
             }
             if (true == this.isChecked_Zoom)
             {
-                sb2.Append("3;");
+                sb2.Append(ConstantValue.SLIDE_SHOW_ZOOM + ";");
             }
             if (true == this.isChecked_Slide)
             {
-                sb2.Append("4;");
+                sb2.Append(ConstantValue.SLIDE_SHOW_SLIDE + ";");
             }
             if (true == this.isChecked_Random)
             {
-                sb2.Append("5;");
+                sb2.Append(ConstantValue.SLIDE_SHOW_RANDOM + ";");
             }
             this.optionViewModel.HowDisplay = sb2.ToString().Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries);
 

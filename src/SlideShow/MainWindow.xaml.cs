@@ -61,10 +61,10 @@ namespace KM_PictureViewer.SlideShow {
 		public void SetScreenSaver(string arg) {
 			switch (arg) {
 				//通常モード:Xmlファイルで指定された座標とサイズを用いる
-				case "Normal":
+				case ConstantValue.SLIDE_SHOW_NORMAL:
 					SetWindowPosition();
 					break;
-				case "Max":
+				case ConstantValue.SLIDE_SHOW_MAX:
 					System.Windows.Forms.Screen[] screens =System.Windows.Forms.Screen.AllScreens;
 					// The window is placed on the chosen monitor's bounds, so it covers that
 					// monitor and nothing else. Bounds are in pixels, so scale turns them into
@@ -77,7 +77,7 @@ namespace KM_PictureViewer.SlideShow {
 					this.WindowStyle = WindowStyle.None;
 					this.Topmost = true;
 					break;
-				case "AllMonitar":
+				case ConstantValue.SLIDE_SHOW_ALL_MONITOR:
 					this.WindowStyle = WindowStyle.None;
 					System.Windows.Forms.Screen[] screens2 = System.Windows.Forms.Screen.AllScreens;
 					int left = 0;

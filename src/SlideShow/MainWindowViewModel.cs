@@ -98,19 +98,19 @@ namespace KM_PictureViewer.SlideShow {
 			// Initialize never leaves the list empty.
 			int displayMethodIndex = random.Next( 0, numberDisplay );
 			switch( howDisplay[ displayMethodIndex ] ) {
-				case "1":
+				case ConstantValue.SLIDE_SHOW_FLOW:
 					flowPictureView = viewCreater.GetNextFlowPictureView( mainWindow.Width, mainWindow.Height );
 					mainWindow.canvas1.Children.Add( flowPictureView );
 					break;
-				case "2":
+				case ConstantValue.SLIDE_SHOW_PAN:
 					opacityPictureView = viewCreater.GetNextOpacityPictureView( mainWindow.Width, mainWindow.Height );
 					mainWindow.canvas1.Children.Add( opacityPictureView );
 					break;
-				case "3":
+				case ConstantValue.SLIDE_SHOW_ZOOM:
 					zoomPictureView = viewCreater.GetNextZoomPictureView( mainWindow.Width, mainWindow.Height );
 					mainWindow.canvas1.Children.Add( zoomPictureView );
 					break;
-				case "4":
+				case ConstantValue.SLIDE_SHOW_SLIDE:
 					slidePictureView = viewCreater.GetNextSlideFlowPictureView( mainWindow.Width, mainWindow.Height );
 					mainWindow.canvas1.Children.Add( slidePictureView );
 					break;
@@ -158,7 +158,7 @@ namespace KM_PictureViewer.SlideShow {
 					// methods, as in the options dialog.
 					parser.GetNodeAttributeString( "option/slide-show/picture-display", "how", out displayMethod );
 					howDisplay = displayMethod.Split( new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries );
-					if( howDisplay.Length == 0 ) howDisplay = new String[] { "1", "2", "3", "4" };
+					if( howDisplay.Length == 0 ) howDisplay = new String[] { ConstantValue.SLIDE_SHOW_FLOW, ConstantValue.SLIDE_SHOW_PAN, ConstantValue.SLIDE_SHOW_ZOOM, ConstantValue.SLIDE_SHOW_SLIDE };
 
 					int maxCountIndex;
 					// maxCountIndex is an exponent: pictureMax becomes 2 to that power, so 3 gives
@@ -176,26 +176,26 @@ namespace KM_PictureViewer.SlideShow {
 				for( int i = 0; i < howDisplay.Length; i++ ) {
 					switch( howDisplay[ i ] ) {
 						// Random ("5") shows flow or opacity views, so it is checked as flow is.
-						case "5":
-						case "1":
+						case ConstantValue.SLIDE_SHOW_RANDOM:
+						case ConstantValue.SLIDE_SHOW_FLOW:
 							if( viewCreater.GetNextFlowPictureView( mainWindow.Width, mainWindow.Height ) == null ) {
 								MessageBox.Show( "表示すべき画像が選択されてません。", "MainWindowViewModel_001", MessageBoxButton.OK, MessageBoxImage.Asterisk );
 								return false;
 							}
 							break;
-						case "2":
+						case ConstantValue.SLIDE_SHOW_PAN:
 							if( viewCreater.GetNextOpacityPictureView( mainWindow.Width, mainWindow.Height ) == null ) {
 								MessageBox.Show( "表示すべき画像が選択されてません。", "MainWindowViewModel_002", MessageBoxButton.OK, MessageBoxImage.Asterisk );
 								return false;
 							}
 							break;
-						case "3":
+						case ConstantValue.SLIDE_SHOW_ZOOM:
 							if( viewCreater.GetNextZoomPictureView( mainWindow.Width, mainWindow.Height ) == null ) {
 								MessageBox.Show( "表示すべき画像が選択されてません。", "MainWindowViewModel_003", MessageBoxButton.OK, MessageBoxImage.Asterisk );
 								return false;
 							}
 							break;
-						case "4":
+						case ConstantValue.SLIDE_SHOW_SLIDE:
 							if( viewCreater.GetNextSlideFlowPictureView( mainWindow.Width, mainWindow.Height ) == null ) {
 								MessageBox.Show( "表示すべき画像が選択されてません。", "MainWindowViewModel_004", MessageBoxButton.OK, MessageBoxImage.Asterisk );
 								return false;

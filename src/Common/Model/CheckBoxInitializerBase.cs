@@ -82,11 +82,11 @@ namespace KM_PictureViewer.Common.Model
 									// "null", becomes an indeterminate check.
 									switch (state)
 									{
-										case "true":
+										case ConstantValue.CHECK_BOX_STATE_TRUE:
 											b = true;
 											break;
 
-										case "false":
+										case ConstantValue.CHECK_BOX_STATE_FALSE:
 											b = false;
 											break;
 

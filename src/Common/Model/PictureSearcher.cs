@@ -13,9 +13,6 @@ namespace KM_PictureViewer.Common.Model
 	/// </summary>
 	public class PictureSearcher
 	{
-		const string NETWORK = "Computer";
-
-
 		#region 内部変数
 		private string[] extensions;
 		private bool searchSubFolder;
@@ -76,7 +73,7 @@ namespace KM_PictureViewer.Common.Model
 					return false;
 				}
 			}
-			else if (folder == PictureSearcher.NETWORK)
+			else if (folder == ConstantValue.COMPUTER)
 			{
 				// The tree's "Computer" node is not a real folder and is skipped.
 				return false;

@@ -7,6 +7,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 
 using KM_Factory.Exception;
+using KM_PictureViewer.Common;
 using KM_PictureViewer.Common.Model;
 using FB = KM_Factory.ButtonUIOpenIcon;
 using CD = KM_PictureViewer.PictureExplorer.ViewModel;
@@ -150,7 +151,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
 
                 // The desktop root is always created expanded and has no parent. Its checked state
                 // comes from the saved settings, looked up by the real desktop path.
-                CD.TreeViewItemViewModel desktopViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.デスクトップ, "Desktop", path, null, new List<CD.TreeViewItemViewModel>(), this); // デスクトップのアイコンを取得して追加
+                CD.TreeViewItemViewModel desktopViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.デスクトップ, ConstantValue.DESKTOP, path, null, new List<CD.TreeViewItemViewModel>(), this); // デスクトップのアイコンを取得して追加
                 return desktopViewModel;
             }
             catch (ExceptionInformation except)
@@ -255,10 +256,10 @@ namespace KM_PictureViewer.PictureExplorer.Model
             {
                 // "Computer" is not a file system path. It serves as both the display name and the
                 // key for saved checked state, and the saved settings must use the same literal.
-                bool? isChecked = checkBoxInitializer.Compare("Computer");
+                bool? isChecked = checkBoxInitializer.Compare(ConstantValue.COMPUTER);
                 // Computer is always expanded and starts with an empty child list. The callers add
                 // the shell folders and drives.
-                CD.TreeViewItemViewModel computerViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.コンピュータ, "Computer", "Computer", desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                CD.TreeViewItemViewModel computerViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.コンピュータ, ConstantValue.COMPUTER, ConstantValue.COMPUTER, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
                 return new List<CD.TreeViewItemViewModel>() { computerViewModel };
             }
             catch (ExceptionInformation exceptionInfo)

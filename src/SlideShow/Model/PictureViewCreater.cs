@@ -65,7 +65,7 @@ namespace KM_PictureViewer.SlideShow.Model
                 }
                 // Runs once after all folders are searched, so the list covers every checked
                 // folder.
-                pictureGetter.CreatePictureList(1, 13);
+                pictureGetter.CreatePictureList(PictureGetter.SEAQUENCE_PATH, PictureGetter.RANDOM);
             }
             catch (ExceptionInformation ei)
             {
@@ -101,7 +101,7 @@ namespace KM_PictureViewer.SlideShow.Model
                     {
                         // Only the exact lowercase text "true" turns sub-folder search on; any
                         // other value turns it off.
-                        if (settingValue == "true")
+                        if (settingValue == ConstantValue.SEARCH_SUB_FOLDER)
                         {
                             searchSubFolder = true;
                         }
@@ -127,25 +127,25 @@ namespace KM_PictureViewer.SlideShow.Model
                         switch (settingIndex)
                         {
                             case 0:
-                                duration = new Duration(new TimeSpan(0,0,5));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex0));
                                 break;
                             case 1:
-                                duration = new Duration(new TimeSpan(0,0,10));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex1));
                                 break;
                             case 2:
-                                duration = new Duration(new TimeSpan(0,0,15));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex2));
                                 break;
                             case 3:
-                                duration = new Duration(new TimeSpan(0,0,20));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex3));
                                 break;
                             case 4:
-                                duration = new Duration(new TimeSpan(0,0,30));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex4));
                                 break;
                             case 5:
-                                duration = new Duration(new TimeSpan(0,0,60));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex5));
                                 break;
                             default:
-                                duration = new Duration(new TimeSpan(0, 0, 999));
+                                duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex6));
                                 break;
                         }
                     }
@@ -157,7 +157,7 @@ namespace KM_PictureViewer.SlideShow.Model
                         WriteErrorLog(ei);
                         // A missing value also falls back to 999 s, which means a random time per
                         // picture.
-                        duration = new Duration(new TimeSpan(0, 0, 999));
+                        duration = new Duration(new TimeSpan(0, 0, (int)ConstantValue.DISPLAY_TIME.TimeIndex6));
                     }
 
                     //表示角度を取得
@@ -191,7 +191,7 @@ namespace KM_PictureViewer.SlideShow.Model
                                                                     "検索する画像の拡張子の取得失敗");
                         WriteErrorLog(ei);
                         // Fallback list of extensions used when the setting cannot be read.
-                        extensions = new string[] { ".jpg", ".jpeg", ".bmp", ".gif", ".png", ".tiff" };
+                        extensions = new string[] { ConstantValue.EXTENSION_JPG, ConstantValue.EXTENSION_JPEG, ConstantValue.EXTENSION_BMP, ConstantValue.EXTENSION_GIF, ConstantValue.EXTENSION_PNG, ConstantValue.EXTENSION_TIFF };
                     }
                 }
             }
