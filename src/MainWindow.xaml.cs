@@ -373,13 +373,13 @@ namespace KM_PictureViewer
 			{
 				//ウィンドウサイズとポジションを取得して、設定ファイルへ保存
 
-				int top = ((int)Top);
+				int top = (int)Top;
 				
-				int left = ((int)Left);
+				int left = (int)Left;
 					
-				int height = ((int)Height);
+				int height = (int)Height;
 
-				int width = ((int)Width);
+				int width = (int)Width;
 
 				using (SeekableXmlParser xml = new SeekableXmlParser(ConstantValue.XML_FILE, ConstantValue.LOG_FILE, false))
 				{
@@ -671,9 +671,9 @@ namespace KM_PictureViewer
 		/// <param name="e">イベント引数オブジェクト</param>
 		private void Window_PreviewKeyDown(object sender, System.Windows.Input.KeyEventArgs e)
 		{
-			// The key name is compared, so only F5 rebuilds. PreviewKeyDown sees the key before
-			// the focused control, and the event is left unhandled.
-			if (e.Key.ToString() == "F5")
+			// Only F5 rebuilds. PreviewKeyDown sees the key before the focused control, and the
+			// event is left unhandled.
+			if (e.Key == System.Windows.Input.Key.F5)
 			{
 				//PictureExplorer内で、ツリーを構築して、ViewModelを初期化
 				PictureExplorer.ViewModel.PictureExplorerViewModel vm = (PictureExplorer.ViewModel.PictureExplorerViewModel)this.pictureExplorer1.DataContext;

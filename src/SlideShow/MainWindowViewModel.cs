@@ -117,7 +117,7 @@ namespace KM_PictureViewer.SlideShow {
 				// An unknown method code shows a flow or an opacity picture, each with even odds,
 				// since Next(1, 3) returns 1 or 2.
 				default:
-					if( random.Next( 1, 3 ).ToString( ) == "1" ) {
+					if( random.Next( 1, 3 ) == 1 ) {
 						flowPictureView = viewCreater.GetNextFlowPictureView( mainWindow.Width, mainWindow.Height );
 						mainWindow.canvas1.Children.Add( flowPictureView );
 					} else {

@@ -152,7 +152,6 @@ namespace KM_PictureViewer.Common.Model
 		public void Search(string folder, string[] extensions, out SortedList<object, Picture> pictures)
 		{
 			pictures = new SortedList<object, Picture>();
-			DirectoryInfo diFile = new DirectoryInfo(folder);
 			string[] files = Directory.GetFiles(folder);
 			foreach (string file in files)
 			{

@@ -868,8 +868,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
                         // expanded state.
                         if (viewModel.IsExpanded)
                         {
-                            List<CD.TreeViewItemViewModel> subSubItems = new List<CD.TreeViewItemViewModel>();
-                            subSubItems = GetChildren(subViewItem);
+                            List<CD.TreeViewItemViewModel> subSubItems = GetChildren(subViewItem);
                             subViewItem.ChildTreeViewItems = subSubItems;
                         }
 

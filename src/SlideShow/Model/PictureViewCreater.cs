@@ -232,7 +232,7 @@ namespace KM_PictureViewer.SlideShow.Model
                 opvm.FromValue = 0.00000001;
                 opvm.ToValue = 1;
                 opvm.FillBehavior = FillBehavior.HoldEnd;
-                opvm.autoReverse = true;
+                opvm.AutoReverse = true;
                 //60秒を超えていたら、１秒から60秒でランダムに選ぶ
                 if (60 < duration.TimeSpan.Minutes * 60 + duration.TimeSpan.Seconds)
                 {
@@ -288,7 +288,7 @@ namespace KM_PictureViewer.SlideShow.Model
                 fpvm.FromValue = 0.00000001;
                 fpvm.ToValue = 1;
                 fpvm.FillBehavior = FillBehavior.HoldEnd;
-                fpvm.autoReverse = true;
+                fpvm.AutoReverse = true;
                 //60秒を超えていたら、１秒から60秒でランダムに選ぶ
                 if (60 < duration.TimeSpan.Minutes * 60 + duration.TimeSpan.Seconds)
                 {
@@ -346,7 +346,7 @@ namespace KM_PictureViewer.SlideShow.Model
                 zpvm.BorderThickness = 5;
                 zpvm.ImagePath = picture.Path;
                 zpvm.FillBehavior = FillBehavior.HoldEnd;
-                zpvm.autoReverse = true;
+                zpvm.AutoReverse = true;
                 //60秒を超えていたら、１秒から60秒でランダムに選ぶ
                 if (60 < duration.TimeSpan.Minutes * 60 + duration.TimeSpan.Seconds)
                 {

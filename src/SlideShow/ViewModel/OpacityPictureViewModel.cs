@@ -32,7 +32,7 @@ namespace KM_PictureViewer.SlideShow.ViewModel {
 		/// <summary>
 		/// アニメーションのtoで指定する値を取得設定します
 		/// </summary>
-		private Double toValue = Convert.ToDouble(1);
+		private Double toValue = 1;
 		/// <summary>
 		/// The upper end of the opacity is 1, which is fully opaque.
 		/// </summary>
@@ -66,7 +66,7 @@ namespace KM_PictureViewer.SlideShow.ViewModel {
 		/// <summary>
 		/// アニメーションの自動反転を取得設定します
 		/// </summary>
-		public Boolean autoReverse = true;
+		private Boolean autoReverse = true;
 		/// <summary>
 		/// With AutoReverse set, the fade plays back, so a 5 second Duration takes 10 seconds in
 		/// all.

@@ -35,7 +35,7 @@ namespace KM_PictureViewer.SlideShow.ViewModel
         /// <summary>
         /// With defaults, start and centre are both 0, so only the centre-to-end leg moves, by 800.
         /// </summary>
-        private double canvasLeftEnd = (double)800;
+        private double canvasLeftEnd = 800;
         public double CanvasLeftEnd
         {
             get { return canvasLeftEnd; }

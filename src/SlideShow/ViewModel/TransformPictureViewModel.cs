@@ -23,7 +23,7 @@ namespace KM_PictureViewer.SlideShow.ViewModel
         /// With AutoReverse true the fade runs back, so one full cycle takes twice Duration, 10
         /// seconds with the defaults.
         /// </summary>
-        public bool autoReverse = true;
+        private bool autoReverse = true;
         private Duration duration = new Duration(new System.TimeSpan(0,0,5));
         /// <summary>
         /// Canvas offsets in device-independent units.

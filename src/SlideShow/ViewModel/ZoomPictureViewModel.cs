@@ -22,11 +22,7 @@ namespace KM_PictureViewer.SlideShow.ViewModel
         private double fromWidth = 1;
         private double toWidth = 1;
         private FillBehavior fillBehavior = FillBehavior.Stop;
-        /// <summary>
-        /// This field is public, so PictureViewCreater assigns it directly, which raises no
-        /// PropertyChanged; bindings only see changes made through AutoReverse.
-        /// </summary>
-        public bool autoReverse = true;
+        private bool autoReverse = true;
         /// <summary>
         /// Default of 5 seconds, the same as time index 0 in the settings file.
         /// </summary>
