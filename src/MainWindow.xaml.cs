@@ -74,7 +74,7 @@ namespace KM_PictureViewer
 
 			//プロパティの設定			
 
-			SetDatContext();
+			SetDataContext();
 
 			//Sub Menu Item追加
 
@@ -88,7 +88,7 @@ namespace KM_PictureViewer
 		/// <summary>
 		/// MainWindow.xaml DataContextを設定
 		/// </summary>
-		private void SetDatContext()
+		private void SetDataContext()
 		{
 			try
 			{
@@ -172,15 +172,15 @@ namespace KM_PictureViewer
 			{
 				using (SeekableXmlParser xml = new SeekableXmlParser(ConstantValue.XML_FILE, ConstantValue.LOG_FILE, false))
 				{
-					string wrteFlag = string.Empty;
+					string writeFlag = string.Empty;
 					// When the attribute is absent, LOG_WRITE keeps its prior value. Only the
 					// exact string "true" enables logging. Any other value disables it and returns
 					// before the start entry is written.
-					if (xml.GetNodeAttributeString("option/log", "write", out wrteFlag))
+					if (xml.GetNodeAttributeString("option/log", "write", out writeFlag))
 					{
 						// 設定ファイルで指示があれば、ログ書込みの是非をセットする 
 
-						if (wrteFlag == "true")
+						if (writeFlag == "true")
 						{
 							ConstantValue.LOG_WRITE = true;
 						}
@@ -411,7 +411,7 @@ namespace KM_PictureViewer
 		/// 操作履歴としてログへ情報を書き込むメソッド
 		/// </summary>
 
-		private void WriteEndtLog()
+		private void WriteEndLog()
 		{
 			try
 			{
@@ -455,7 +455,7 @@ namespace KM_PictureViewer
 
 			//ログ書込み			
 			
-			WriteEndtLog();
+			WriteEndLog();
 		}
 	
 		#endregion Lifetimeに関するメソッドリスト
@@ -545,18 +545,18 @@ namespace KM_PictureViewer
 					// Only the sub-items built in AddMaxSizeMenuItem use this handler, so sender
 					// is a MenuItem carrying a boxed int monitor number. MonitarNo is set before
 					// SetScreenSaver(SLIDE_SHOW_MAX).
-					int clickObj = (int)((MenuItem)sender).CommandParameter;
+					int monitorNo = (int)((MenuItem)sender).CommandParameter;
 
-					ss.MonitarNo = clickObj;
+					ss.MonitarNo = monitorNo;
 					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_MAX);
 					ss.Show();
 				}
 				else
 				{
 					
-					int clickObj = (int)((MenuItem)sender).CommandParameter;
+					int monitorNo = (int)((MenuItem)sender).CommandParameter;
 					
-					ss.MonitarNo = clickObj;
+					ss.MonitarNo = monitorNo;
 					ss.SetScreenSaver(ConstantValue.SLIDE_SHOW_MAX);
 					ss.Close();
 
@@ -692,8 +692,8 @@ namespace KM_PictureViewer
 		{
 			//バージョン情報を開く
 
-			VersionDialog.VersionDialog ov = new VersionDialog.VersionDialog();
-			ov.ShowDialog();
+			VersionDialog.VersionDialog vd = new VersionDialog.VersionDialog();
+			vd.ShowDialog();
 		}
 
 		/// <summary>
@@ -762,7 +762,7 @@ namespace KM_PictureViewer
 		{		
 			//ファイル＞終了
 			// The handler is kept in a field so the lambda can refer to itself, and so
-			// SetMenuCommandDisenable removes this same one. It unsubscribes before closing, so a
+			// SetMenuCommandDisable removes this same one. It unsubscribes before closing, so a
 			// repeated Request cannot close the window twice.
 			ExitHandler = ((c, e) =>
 			{
@@ -774,7 +774,7 @@ namespace KM_PictureViewer
 		}
 
 
-		public void SetMenuCommandDisenable(MainWindow mainWindow)
+		public void SetMenuCommandDisable(MainWindow mainWindow)
 		{
 			//ファイル＞終了
 			Request -= ExitHandler;
@@ -819,18 +819,18 @@ namespace KM_PictureViewer
 			// (no administrator rights, say) is logged and shown.
 			if (MessageBox.Show("スクリーンセーバーの設定を行います。", "MainWindowViewModel_001", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
 			{
-				string mine = "KM_PictureViewer.exe";
-				string ftype = "KM_PictureViewer.scr";
-				string kmCom = "KM_Factory.dll";
+				string programFile = "KM_PictureViewer.exe";
+				string screenSaverFile = "KM_PictureViewer.scr";
+				string libraryFile = "KM_Factory.dll";
 
 				string system = Environment.GetFolderPath(System.Environment.SpecialFolder.System);
 				string own = AppDomain.CurrentDomain.BaseDirectory;
 
 				try
 				{
-					File.Copy(Path.Combine(own, mine), system + @"\" + ftype, true);
+					File.Copy(Path.Combine(own, programFile), system + @"\" + screenSaverFile, true);
 
-					File.Copy(Path.Combine(own, kmCom), system + @"\" + kmCom, true);
+					File.Copy(Path.Combine(own, libraryFile), system + @"\" + libraryFile, true);
 				}
 				catch (System.Exception y)
 				{ //catch内 例外発生後の処理

@@ -61,7 +61,7 @@ namespace KM_PictureViewer.ConfigFile
             catch (System.Exception ex)
             {
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_001", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 
@@ -69,7 +69,7 @@ namespace KM_PictureViewer.ConfigFile
         ///  エラーログを書き込む
         /// </summary>
         /// <param name="ei">エラー情報</param>
-        private void WriteErrortLog(ExceptionInformation ei)
+        private void WriteErrorLog(ExceptionInformation ei)
         {
             try
             {
@@ -110,7 +110,7 @@ namespace KM_PictureViewer.ConfigFile
                 // A failure inside a section is logged and swallowed, so Create carries on and
                 // later sections may be written into a half-open element.
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_002", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 
@@ -136,7 +136,7 @@ namespace KM_PictureViewer.ConfigFile
             catch (System.Exception ex)
             {
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_003", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 
@@ -168,7 +168,7 @@ namespace KM_PictureViewer.ConfigFile
             catch (System.Exception ex)
             {
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_004", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 
@@ -210,7 +210,7 @@ namespace KM_PictureViewer.ConfigFile
             catch (System.Exception ex)
             {
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_005", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 
@@ -233,7 +233,7 @@ namespace KM_PictureViewer.ConfigFile
             catch (System.Exception ex)
             {
                 var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_006", "config.xmlの書き込み失敗", ex);
-                WriteErrortLog(ei);
+                WriteErrorLog(ei);
             }
         }
 

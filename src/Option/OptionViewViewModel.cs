@@ -20,9 +20,9 @@ namespace KM_PictureViewer.Option
     // + void Initialize()       : 
     // - void SetExtensions()    : 
     // - void SetHowDisplay()    : 
-    // - void SetExtensionCheckBoxs(bool value) : 
+    // - void SetExtensionCheckBoxes(bool value) : 
     // - void CheckExtensionsCheckBoxes() : 
-    // - void SetExtensionsCheckBoxeEnable(bool value) : 
+    // - void SetExtensionCheckBoxesEnable(bool value) : 
     // - void ResetButtonState() : 
     // + void Save()             : 
     //
@@ -190,13 +190,13 @@ namespace KM_PictureViewer.Option
                 // ALL のチェック状態に準じて検索する拡張子のオプションのチェックボックスを変更する
                 if (true == this.isChecked_PictureALL)
                 {
-                    // SetExtensionCheckBoxs writes the fields directly and raises notifications
+                    // SetExtensionCheckBoxes writes the fields directly and raises notifications
                     // itself, so the individual setters and their call back into
                     // CheckExtensionsCheckBoxes do not run.
-                    this.SetExtensionCheckBoxs(true);
+                    this.SetExtensionCheckBoxes(true);
 
                     // 検索する拡張子のオプションのチェックボックスを変更できないようにする
-                    this.SetExtensionsCheckBoxeEnable(false);
+                    this.SetExtensionCheckBoxesEnable(false);
 
                     // With every box now checked, this sets ALL to true and disables the
                     // individual boxes again.
@@ -205,7 +205,7 @@ namespace KM_PictureViewer.Option
                 else
                 {
                     // 検索する拡張子のオプションのチェックボックスを変更できるようにする
-                    this.SetExtensionsCheckBoxeEnable(true);
+                    this.SetExtensionCheckBoxesEnable(true);
                 }
                 // This is reached after every change in ALL, including writes made by the binding.
                 this.ResetButtonState();
@@ -721,10 +721,10 @@ namespace KM_PictureViewer.Option
         }
 
         //----------------------------------------------------------------------
-        // OptionDialogViewModel.SetExtensionCheckBoxs
+        // OptionDialogViewModel.SetExtensionCheckBoxes
         // 検索する拡張子のオプションのチェックボックスを変更する
         //----------------------------------------------------------------------
-        private void SetExtensionCheckBoxs(bool value)
+        private void SetExtensionCheckBoxes(bool value)
         {
             // This writes the fields, not the properties, to avoid re-entering
             // CheckExtensionsCheckBoxes from each setter while ALL is being applied.
@@ -760,7 +760,7 @@ namespace KM_PictureViewer.Option
                 this.RaisePropertyChanged("IsEnabled_PictureALL");
 
                 // 検索する拡張子のオプションのチェックボックスを変更できないようにする
-                this.SetExtensionsCheckBoxeEnable(false);
+                this.SetExtensionCheckBoxesEnable(false);
             }
             else if (true == this.isChecked_Jpg  || true == this.isChecked_Jpeg ||
                      true == this.isChecked_Bmp  || true == this.isChecked_Png  ||
@@ -770,7 +770,7 @@ namespace KM_PictureViewer.Option
                 this.RaisePropertyChanged("IsChecked_PictureALL");
                 this.isEnabled_PictureALL = true;
                 this.RaisePropertyChanged("IsEnabled_PictureALL");
-                this.SetExtensionsCheckBoxeEnable(true);
+                this.SetExtensionCheckBoxesEnable(true);
             }
             else
             {
@@ -778,15 +778,15 @@ namespace KM_PictureViewer.Option
                 this.RaisePropertyChanged("IsChecked_PictureALL");
                 this.isEnabled_PictureALL = true;
                 this.RaisePropertyChanged("IsEnabled_PictureALL");
-                this.SetExtensionsCheckBoxeEnable(true);
+                this.SetExtensionCheckBoxesEnable(true);
             }
         }
 
         //----------------------------------------------------------------------
-        // OptionDialogViewModel.SetExtensionsCheckBoxeEnable
+        // OptionDialogViewModel.SetExtensionCheckBoxesEnable
         // 検索する拡張子のオプションのチェックボックスの変更可否を設定する
         //----------------------------------------------------------------------
-        private void SetExtensionsCheckBoxeEnable(bool value)
+        private void SetExtensionCheckBoxesEnable(bool value)
         {
             this.isEnabled_Jpg = value;
             this.RaisePropertyChanged("IsEnabled_Jpg");

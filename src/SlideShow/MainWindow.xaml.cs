@@ -210,7 +210,7 @@ namespace KM_PictureViewer.SlideShow {
 			//変更した座標を保存します（全画面のモードでは、等倍の座標を残します）
 			if( this.WindowStyle != WindowStyle.None ) SaveWindowPosition();
 			//終了ログを書き込みます
-			WriteEndtLog();
+			WriteEndLog();
 		}
 
 		/// <summary>
@@ -245,7 +245,7 @@ namespace KM_PictureViewer.SlideShow {
 		/// <summary>
 		/// 終了ログを書き込みます
 		/// </summary>
-		private void WriteEndtLog() {
+		private void WriteEndLog() {
 			try {
 				// Unlike the start entry, the end entry is written only when logging is on, and
 				// always in append mode.

@@ -36,8 +36,8 @@ namespace KM_PictureViewer.Common.Model
 				// open, decodes it as JPEG and returns only its embedded thumbnail.
 				using (FileStream fs = new FileStream(Path, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				{
-					JpegBitmapDecoder decorder = new JpegBitmapDecoder(fs, BitmapCreateOptions.None, BitmapCacheOption.Default);
-					return decorder.Thumbnail;
+					JpegBitmapDecoder decoder = new JpegBitmapDecoder(fs, BitmapCreateOptions.None, BitmapCacheOption.Default);
+					return decoder.Thumbnail;
 				}
 			}
 		}

@@ -13,7 +13,7 @@ namespace KM_PictureViewer.Common.ViewModel
 	abstract public class ViewModelAbstract : DependencyObject, INotifyPropertyChanged
 	{
 		#region 抽象クラス変数(field)
-		private CommandDelegate commandDelegate;
+		private CommandDelegate exitCommand;
 		#endregion
 
 		#region 抽象クラスイベント(Event)
@@ -47,9 +47,9 @@ namespace KM_PictureViewer.Common.ViewModel
 			{
 				// The command is created on first read and the same instance is returned
 				// afterwards.
-				if (commandDelegate == null)
-					commandDelegate = new CommandDelegate(param => this.OnRequest());
-				return commandDelegate;
+				if (exitCommand == null)
+					exitCommand = new CommandDelegate(param => this.OnRequest());
+				return exitCommand;
 			}
 		}
 		#endregion

@@ -97,11 +97,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
             desktopViewModel.ChildTreeViewItems = oneDriveViewModels;
 
             //ユーザフォルダを設定
-            List<CD.TreeViewItemViewModel> LoginUserViewModels = GetLoginUserFolderTreeViewItemViewModel(desktopViewModel);
+            List<CD.TreeViewItemViewModel> loginUserViewModels = GetLoginUserFolderTreeViewItemViewModel(desktopViewModel);
             // The desktop's children follow a fixed order: OneDrive, the user's profile, Computer
             // and then the desktop's own subfolders. That order is built up with appends, not
             // sorted.
-            desktopViewModel.ChildTreeViewItems.AddRange(LoginUserViewModels);
+            desktopViewModel.ChildTreeViewItems.AddRange(loginUserViewModels);
 
             //コンピュータを設定
             List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(desktopViewModel);
@@ -180,10 +180,10 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 // quietly and the node has no children.
                 string path = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)) + "\\OneDrive";
 
-                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.フォルダー, "OneDrive", path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> OneDriveViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
-                LoginUserViewModel.ChildTreeViewItems = OneDriveViewModel;
-                oneDriveViewModels.Add(LoginUserViewModel);
+                CD.TreeViewItemViewModel oneDriveViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.フォルダー, "OneDrive", path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> oneDriveChildViewModels = GetSubFolderTreeViewItems(oneDriveViewModel);
+                oneDriveViewModel.ChildTreeViewItems = oneDriveChildViewModels;
+                oneDriveViewModels.Add(oneDriveViewModel);
 
                 return oneDriveViewModels;
             }
@@ -206,10 +206,10 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 // The profile folder's own name, usually the user name, becomes the node label.
                 string folderName = new DirectoryInfo(path).Name;
 
-                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.ログインユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> DesktopChildViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
-                LoginUserViewModel.ChildTreeViewItems = DesktopChildViewModel;
-                loginUserViewModels.Add(LoginUserViewModel);
+                CD.TreeViewItemViewModel loginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.ログインユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> loginUserChildViewModels = GetSubFolderTreeViewItems(loginUserViewModel);
+                loginUserViewModel.ChildTreeViewItems = loginUserChildViewModels;
+                loginUserViewModels.Add(loginUserViewModel);
 
                 return loginUserViewModels;
             }
@@ -227,18 +227,18 @@ namespace KM_PictureViewer.PictureExplorer.Model
         {
             try
             {
-                List<CD.TreeViewItemViewModel> loginUserViewModels = new List<CD.TreeViewItemViewModel>();
+                List<CD.TreeViewItemViewModel> publicUserViewModels = new List<CD.TreeViewItemViewModel>();
                 // The public folder is read from the system, so it follows the system drive and a
                 // moved Users folder.
                 string path = Environment.GetEnvironmentVariable("PUBLIC");
                 string folderName = new DirectoryInfo(path).Name;
 
-                CD.TreeViewItemViewModel LoginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> DesktopChildViewModel = GetSubFolderTreeViewItems(LoginUserViewModel);
-                LoginUserViewModel.ChildTreeViewItems = DesktopChildViewModel;
-                loginUserViewModels.Add(LoginUserViewModel);
+                CD.TreeViewItemViewModel publicUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
+                List<CD.TreeViewItemViewModel> publicUserChildViewModels = GetSubFolderTreeViewItems(publicUserViewModel);
+                publicUserViewModel.ChildTreeViewItems = publicUserChildViewModels;
+                publicUserViewModels.Add(publicUserViewModel);
 
-                return loginUserViewModels;
+                return publicUserViewModels;
             }
             catch (Exception exceptionInfo)
             {
@@ -934,15 +934,15 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 // The module is loaded only as a data file without running its DllMain or
                 // resolving its imports, because only its string table is read. The handle must be
                 // freed after use, which is done right after LoadString.
-                IntPtr hiddenString = FolderTreeModel.LoadLibraryEx(resource.ToString(), IntPtr.Zero, FolderTreeModel.DONT_RESOLVE_DLL_REFERENCES | FolderTreeModel.LOAD_LIBRARY_AS_DATAFILE);
-                if (hiddenString != IntPtr.Zero)
+                IntPtr module = FolderTreeModel.LoadLibraryEx(resource.ToString(), IntPtr.Zero, FolderTreeModel.DONT_RESOLVE_DLL_REFERENCES | FolderTreeModel.LOAD_LIBRARY_AS_DATAFILE);
+                if (module != IntPtr.Zero)
                 {
                     // LoadString overwrites resource with the localized name. If the id is not
                     // found, it returns 0 and the buffer, still holding the module path, is
                     // emptied.
-                    if (FolderTreeModel.LoadString(hiddenString, resourceId, resource, resource.Capacity) == 0)
+                    if (FolderTreeModel.LoadString(module, resourceId, resource, resource.Capacity) == 0)
                         resource.Clear();
-                    FolderTreeModel.FreeLibrary(hiddenString);
+                    FolderTreeModel.FreeLibrary(module);
                 }
             }
 

@@ -40,13 +40,13 @@ namespace KM_PictureViewer.PictureExplorer.View
             // ソート定義
             //昇順?降順?
             ListSortDirection dir;
-            SortDescription column_name;
+            SortDescription sortDescription;
             // 現在のソート
             if (listView.Items.SortDescriptions.Count == 0)
             {
                 dir = ListSortDirection.Descending;
-                column_name = new SortDescription(tag, dir);
-                listView.Items.SortDescriptions.Add(column_name);
+                sortDescription = new SortDescription(tag, dir);
+                listView.Items.SortDescriptions.Add(sortDescription);
                 return;
             }
             // 今回のソート
@@ -61,8 +61,8 @@ namespace KM_PictureViewer.PictureExplorer.View
 
             // 現在のソートをクリアし、今回アクセスした列でソート定義する
             listView.Items.SortDescriptions.Clear();
-            column_name = new SortDescription(tag, dir);
-            listView.Items.SortDescriptions.Add(column_name);
+            sortDescription = new SortDescription(tag, dir);
+            listView.Items.SortDescriptions.Add(sortDescription);
 
         }
     }
