@@ -147,7 +147,7 @@ namespace KM_PictureViewer
 		}
 
 
-		#region ①Lifetimeに関するメソッドリスト
+		#region Lifetimeに関するメソッドリスト
 
 		/// <summary>
 		/// ウィンドウの初期化完了後に実行されるメソッド
@@ -264,28 +264,28 @@ namespace KM_PictureViewer
 					// top 50, left 200, with size 800 by 600.
 					if (!xml.GetNodeAttributeInt("option/main-window/start-up", "top", out top))
 					{
-						//取得に失敗したしたら、既定値とする（任意修正範囲）
+						//取得に失敗したしたら、既定値とする
 						top = 200;
 					}
 											
 					int left = 0;
 					if (!xml.GetNodeAttributeInt("option/main-window/start-up", "left", out left))
 					{
-						//取得に失敗したしたら、既定値とする（任意修正範囲）
+						//取得に失敗したしたら、既定値とする
 						left = 200;
 					}
 
 					int height = 0;
 					if (!xml.GetNodeAttributeInt("option/main-window/start-up", "height", out height))
 					{
-						//取得に失敗したしたら、既定値とする（任意修正範囲）
+						//取得に失敗したしたら、既定値とする
 						height = 600;
 					}
 
 					int width = 0;
 					if (!xml.GetNodeAttributeInt("option/main-window/start-up", "width", out width))
 					{
-						//取得に失敗したしたら、既定値とする（任意修正範囲）
+						//取得に失敗したしたら、既定値とする
 						width = 800;
 					}
 
@@ -463,7 +463,7 @@ namespace KM_PictureViewer
 
 
 
-		#region ②Eventに関する処理
+		#region Eventに関する処理
 
 
 		/// <summary>
@@ -710,7 +710,7 @@ namespace KM_PictureViewer
 
 		}
 
-		#endregion ②Eventに関する処理
+		#endregion Eventに関する処理
 
 
 	}

@@ -11,7 +11,7 @@ namespace KM_PictureViewer.SlideShow.View {
 		/// 構築します
 		/// </summary>
 		public ZoomPictureView() {
-			// Only an image is declared here, with no storyboards.
+			// Its storyboards and image are declared in the XAML.
 			InitializeComponent();
 		}
 	}
