@@ -36,9 +36,9 @@ namespace KM_PictureViewer.Common
 		public const int FOLDER_TYPE_DESKTOP = 1;				// デスクトップ
 		public const int FOLDER_TYPE_PHYSICAL_DESKTOP = 2;		// デスクトップ下の物理デスクトップ
 		public const int FOLDER_TYPE_LOGIN_USER_FOLDER = 3;		// ログインユーザーフォルダ
-		public const int FOLDER_TYOE_PUBLIC_USER_FOLDER = 4;	// パブリックユーザーフォルダ
+		public const int FOLDER_TYPE_PUBLIC_USER_FOLDER = 4;	// パブリックユーザーフォルダ
 		public const int FOLDER_TYPE_COMPUTER = 5;				// コンピュータ
-		public const int FOLDER_TYPE_LOGCAL_DRIVE = 6;			// 論理ドライブ
+		public const int FOLDER_TYPE_LOGICAL_DRIVE = 6;			// 論理ドライブ
 		public const int FOLDER_TYPE_NORMAL = 7;				// 通常フォルダ
 		public const int FOLDER_TYPE_CD = 8;					// CD/DVD ドライブ
 		#endregion

@@ -34,11 +34,11 @@ namespace KM_PictureViewer.Tests
                 string folder = settings.MakeFolder("pictures", "b.png", "a.jpg", "c.JPG", "d.gif");
 
                 PictureGetter getter = Found(folder);
-                getter.CreatePictureList(PictureGetter.SEAQUENCE_PATH, PictureGetter.ASENDING);
+                getter.CreatePictureList(PictureGetter.SEQUENCE_PATH, PictureGetter.ASCENDING);
                 Assert.Equal(new[] { "a.jpg", "b.png", "c.JPG", "a.jpg" }, Next(getter, 4));
 
                 getter = Found(folder);
-                getter.CreatePictureList(PictureGetter.SEAQUENCE_PATH, PictureGetter.DESCENDING);
+                getter.CreatePictureList(PictureGetter.SEQUENCE_PATH, PictureGetter.DESCENDING);
                 string[] order = { "a.jpg", "b.png", "c.JPG" };
                 int[] indexes = Next(getter, 4).Select(n => Array.IndexOf(order, n)).ToArray();
                 for (int i = 1; i < indexes.Length; i++)
@@ -50,9 +50,9 @@ namespace KM_PictureViewer.Tests
                 // when the list is made again.
                 settings.MakeFolder(System.IO.Path.Combine("pictures", "x"), "a.jpg");
                 getter = Found(folder);
-                getter.CreatePictureList(PictureGetter.SEAQUENCE_FILE, PictureGetter.ASENDING);
+                getter.CreatePictureList(PictureGetter.SEQUENCE_FILE, PictureGetter.ASCENDING);
                 Assert.Equal(new[] { "a.jpg", "a.jpg", "b.png", "c.JPG" }, Next(getter, 4));
-                getter.CreatePictureList(PictureGetter.SEAQUENCE_FILE, PictureGetter.ASENDING);
+                getter.CreatePictureList(PictureGetter.SEQUENCE_FILE, PictureGetter.ASCENDING);
                 Assert.Equal(new[] { "a.jpg", "a.jpg", "b.png", "c.JPG" }, Next(getter, 4));
             }
         }
@@ -63,7 +63,7 @@ namespace KM_PictureViewer.Tests
             using (TestSettings settings = new TestSettings())
             {
                 PictureGetter getter = Found(settings.MakeFolder("empty", "a.gif"));
-                getter.CreatePictureList(PictureGetter.SEAQUENCE_PATH, PictureGetter.RANDOM);
+                getter.CreatePictureList(PictureGetter.SEQUENCE_PATH, PictureGetter.RANDOM);
                 Assert.Null(getter.GetNext());
             }
         }

@@ -17,11 +17,11 @@ namespace KM_PictureViewer.Common.Model
 		public const int SORT_SIZE = 3;
 		public const int SORT_LAST_UPDATE = 4;
 		// 並び替えの順番
-		public const int SORT_ASCENDEING = 11;
-		public const int SORT_DSCENDING = 12;
-		public const int SORT_RANDAM = 13;
+		public const int SORT_ASCENDING = 11;
+		public const int SORT_DESCENDING = 12;
+		public const int SORT_RANDOM = 13;
 		private int sortItem = SORT_PATH;
-		private int sortOrder = SORT_RANDAM;
+		private int sortOrder = SORT_RANDOM;
 
 		Random random;
 		// ランダムの並び替えで画像ごとに一度だけ引いた乱数
@@ -57,7 +57,7 @@ namespace KM_PictureViewer.Common.Model
 		public int Compare(Picture pictureA, Picture pictureB)
 		{
 			// ランダム
-			if (this.sortOrder == SORT_RANDAM)
+			if (this.sortOrder == SORT_RANDOM)
 			{
 				// Random ignores the field. Each picture draws its random key once, so the order
 				// stays the same through a whole sort.
@@ -87,7 +87,7 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (sortOrder)
 			{
-				case SORT_ASCENDEING:
+				case SORT_ASCENDING:
 					// Uses the current UI culture with StringSort, so hyphens, apostrophes and
 					// other symbols sort before letters and digits.
 					return string.Compare(pictureA.Path, pictureB.Path, System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CompareOptions.StringSort);
@@ -101,7 +101,7 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (sortOrder)
 			{
-				case SORT_ASCENDEING:
+				case SORT_ASCENDING:
 					// CompareTo on strings uses the current culture.
 					return pictureA.FileName.CompareTo(pictureB.FileName);
 				default:
@@ -112,7 +112,7 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (sortOrder)
 			{
-				case SORT_ASCENDEING:
+				case SORT_ASCENDING:
 					// Compared explicitly rather than by subtraction, because the difference of
 					// two long sizes may not fit in an int.
 					if (pictureA.Size < pictureB.Size)
@@ -146,7 +146,7 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (sortOrder)
 			{
-				case SORT_ASCENDEING:
+				case SORT_ASCENDING:
 					return pictureA.LastUpdate.CompareTo(pictureB.LastUpdate);
 				default:
 					return pictureB.LastUpdate.CompareTo(pictureA.LastUpdate);

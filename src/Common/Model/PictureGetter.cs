@@ -44,20 +44,20 @@ namespace KM_PictureViewer.Common.Model
 		/// <summary>
 		/// Field codes differ from PictureComparer's: here 3 is update and 4 is size.
 		/// </summary>
-		public const int SEAQUENCE_PATH = 1;
-		public const int SEAQUENCE_FILE = 2;
-		public const int SEAQUENCE_UPDATE = 3;
-		public const int SEAQUENCE_SIZE = 4;
+		public const int SEQUENCE_PATH = 1;
+		public const int SEQUENCE_FILE = 2;
+		public const int SEQUENCE_UPDATE = 3;
+		public const int SEQUENCE_SIZE = 4;
 		#endregion
 
 		#region 並びの順
-		public const int ASENDING = 11;
+		public const int ASCENDING = 11;
 		public const int DESCENDING = 12;
 		public const int RANDOM = 13;
 		#endregion
 
 
-		private int sequenceBy = SEAQUENCE_FILE;
+		private int sequenceBy = SEQUENCE_FILE;
 		private int sequence = RANDOM;
 
 
@@ -107,26 +107,26 @@ namespace KM_PictureViewer.Common.Model
 		/// <summary>
 		/// 並び替え基準と並び順で画像リストを作成します。
 		/// </summary>
-		public void CreatePictureList(int sequenceBy, int seaquence)
+		public void CreatePictureList(int sequenceBy, int sequence)
 		{
 			// プロパティ
 			this.sequenceBy = CheckSequenceBy(sequenceBy);
-			this.sequence = CheckSequence(seaquence);
+			this.sequence = CheckSequence(sequence);
 	
 
 			#region 並び替え基準項目のリスト
 			switch (this.sequenceBy)
 			{
-				case SEAQUENCE_PATH:
+				case SEQUENCE_PATH:
 					CreatePathSortedList();
 					break;
-				case SEAQUENCE_FILE:
+				case SEQUENCE_FILE:
 					CreateFileSortedList();
 					break;
-				case SEAQUENCE_UPDATE:
+				case SEQUENCE_UPDATE:
 					CreateUpdateSortedList();
 					break;
-				default:	// SEAQUENCE_SIZE:
+				default:	// SEQUENCE_SIZE:
 					CreateSizeSortedList();
 					break;
 			}
@@ -150,10 +150,10 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (value)
 			{
-				case SEAQUENCE_PATH:
-				case SEAQUENCE_FILE:
-				case SEAQUENCE_UPDATE:
-				case SEAQUENCE_SIZE:
+				case SEQUENCE_PATH:
+				case SEQUENCE_FILE:
+				case SEQUENCE_UPDATE:
+				case SEQUENCE_SIZE:
 					return value;
 				default:
 					using (LogWriter lw = new LogWriter(ConstantValue.LOG_FILE, ConstantValue.LOG_APPEND))
@@ -163,7 +163,7 @@ namespace KM_PictureViewer.Common.Model
 						sb.Append(value.ToString());
 						lw.Write(sb.ToString());
 					}
-					return SEAQUENCE_PATH;
+					return SEQUENCE_PATH;
 			}
 		}
 
@@ -172,7 +172,7 @@ namespace KM_PictureViewer.Common.Model
 		{
 			switch (value)
 			{
-				case ASENDING:
+				case ASCENDING:
 				case DESCENDING:
 				case RANDOM:
 					return value;
@@ -202,10 +202,10 @@ namespace KM_PictureViewer.Common.Model
 			// last. Random picks any index in [0, Count) and may repeat the previous one.
 			switch (this.sequenceBy)
 			{
-				case SEAQUENCE_PATH:
+				case SEQUENCE_PATH:
 					switch (this.sequence)
 					{
-						case ASENDING:
+						case ASCENDING:
 							if (this.index < this.pathSortedPictures.Count - 1)
 							{
 								this.index++;
@@ -234,10 +234,10 @@ namespace KM_PictureViewer.Common.Model
 					picture = this.pathSortedPictures.ElementAt(this.index).Value;
 					break;
 
-				case SEAQUENCE_FILE:
+				case SEQUENCE_FILE:
 					switch (this.sequence)
 					{
-						case ASENDING:
+						case ASCENDING:
 							// Every field uses the path list's count for bounds, so the field
 							// lists must hold the same number of entries as the path list.
 							if (this.index < this.pathSortedPictures.Count - 1)
@@ -266,10 +266,10 @@ namespace KM_PictureViewer.Common.Model
 					picture = this.fileSortedPictures.ElementAt(this.index).Value;
 					break;
 
-				case SEAQUENCE_UPDATE:
+				case SEQUENCE_UPDATE:
 					switch (this.sequence)
 					{
-						case ASENDING:
+						case ASCENDING:
 							if (this.index < this.pathSortedPictures.Count - 1)
 							{
 								this.index++;
@@ -296,10 +296,10 @@ namespace KM_PictureViewer.Common.Model
 					picture = this.updateSortedPictures.ElementAt(this.index).Value;
 					break;
 
-				default:	// SEAQUENCE_SIZE
+				default:	// SEQUENCE_SIZE
 					switch (this.sequence)
 					{
-						case ASENDING:
+						case ASCENDING:
 							if (this.index < this.pathSortedPictures.Count - 1)
 							{
 								this.index++;

@@ -65,7 +65,7 @@ namespace KM_PictureViewer.SlideShow.Model
                 }
                 // Runs once after all folders are searched, so the list covers every checked
                 // folder.
-                pictureGetter.CreatePictureList(PictureGetter.SEAQUENCE_PATH, PictureGetter.RANDOM);
+                pictureGetter.CreatePictureList(PictureGetter.SEQUENCE_PATH, PictureGetter.RANDOM);
             }
             catch (ExceptionInformation ei)
             {
