@@ -1,7 +1,7 @@
 using KM_Factory.Exception;
 using KM_Factory.Util;
 using KM_PictureViewer.Common;
-using FB = KM_Factory.ButtonUIOpenIcon;
+using KM_Factory.ButtonUIOpenIcon;
 using System;
 using System.Text;
 using System.IO;
@@ -60,7 +60,7 @@ namespace KM_PictureViewer.ConfigFile
             }
             catch (System.Exception ex)
             {
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_001", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_001", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }
@@ -109,7 +109,7 @@ namespace KM_PictureViewer.ConfigFile
             {
                 // A failure inside a section is logged and swallowed, so Create carries on and
                 // later sections may be written into a half-open element.
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_002", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_002", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }
@@ -135,7 +135,7 @@ namespace KM_PictureViewer.ConfigFile
             }
             catch (System.Exception ex)
             {
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_003", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_003", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }
@@ -167,7 +167,7 @@ namespace KM_PictureViewer.ConfigFile
             }
             catch (System.Exception ex)
             {
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_004", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_004", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }
@@ -209,7 +209,7 @@ namespace KM_PictureViewer.ConfigFile
             }
             catch (System.Exception ex)
             {
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_005", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_005", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }
@@ -232,7 +232,7 @@ namespace KM_PictureViewer.ConfigFile
             }
             catch (System.Exception ex)
             {
-                var ei = new ExceptionInformation((int)FB.ErrorLevel.Error, "ConfigFileCreater_006", "config.xmlの書き込み失敗", ex);
+                var ei = new ExceptionInformation((int)ErrorLevel.Error, "ConfigFileCreater_006", "config.xmlの書き込み失敗", ex);
                 WriteErrorLog(ei);
             }
         }

@@ -9,8 +9,8 @@ using System.Collections.Generic;
 using KM_Factory.Exception;
 using KM_PictureViewer.Common;
 using KM_PictureViewer.Common.Model;
-using FB = KM_Factory.ButtonUIOpenIcon;
-using CD = KM_PictureViewer.PictureExplorer.ViewModel;
+using KM_Factory.ButtonUIOpenIcon;
+using KM_PictureViewer.PictureExplorer.ViewModel;
 
 namespace KM_PictureViewer.PictureExplorer.Model
 {
@@ -58,13 +58,13 @@ namespace KM_PictureViewer.PictureExplorer.Model
             get { return folderInitializer; }
         }
 
-        private CD.PictureExplorerViewModel pictureExplorerViewModel;
-        public CD.PictureExplorerViewModel PictureExplorerViewModel
+        private PictureExplorerViewModel pictureExplorerViewModel;
+        public PictureExplorerViewModel PictureExplorerViewModel
         {
             get { return pictureExplorerViewModel; }
         }
 
-        public FolderTreeModel(CD.PictureExplorerViewModel pictureExplorerViewModel)
+        public FolderTreeModel(PictureExplorerViewModel pictureExplorerViewModel)
         {
             this.pictureExplorerViewModel = pictureExplorerViewModel;
 
@@ -82,57 +82,57 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// ディレクトリ構造のチェックボックス選択状態をXMLファイルから取得するのメソッドです。
         /// </summary>
         /// <returns>チェックボックス情報</returns>
-        public List<CD.TreeViewItemViewModel> GetDesktopTreeViewItemViewModels()
+        public List<TreeViewItemViewModel> GetDesktopTreeViewItemViewModels()
         {
-            List<CD.TreeViewItemViewModel> desktopViewModels = new List<CD.TreeViewItemViewModel>();
+            List<TreeViewItemViewModel> desktopViewModels = new List<TreeViewItemViewModel>();
 
             //主ディレクトリの取得
-            CD.TreeViewItemViewModel desktopViewModel = GetDesktopTreeViewItemViewModel();
+            TreeViewItemViewModel desktopViewModel = GetDesktopTreeViewItemViewModel();
             desktopViewModels.Add(desktopViewModel); // デスクトップのアイコンを取得して追加
 
             //OneDriveを設定
-            List<CD.TreeViewItemViewModel> oneDriveViewModels = GetOneDriveFolderTreeViewItemViewModel(desktopViewModel);
+            List<TreeViewItemViewModel> oneDriveViewModels = GetOneDriveFolderTreeViewItemViewModel(desktopViewModel);
             // The OneDrive list replaces the empty child list given to the desktop in its
             // constructor. It must come first, because the later steps append with AddRange.
             desktopViewModel.ChildTreeViewItems = oneDriveViewModels;
 
             //ユーザフォルダを設定
-            List<CD.TreeViewItemViewModel> loginUserViewModels = GetLoginUserFolderTreeViewItemViewModel(desktopViewModel);
+            List<TreeViewItemViewModel> loginUserViewModels = GetLoginUserFolderTreeViewItemViewModel(desktopViewModel);
             // The desktop's children follow a fixed order: OneDrive, the user's profile, Computer
             // and then the desktop's own subfolders. That order is built up with appends, not
             // sorted.
             desktopViewModel.ChildTreeViewItems.AddRange(loginUserViewModels);
 
             //コンピュータを設定
-            List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(desktopViewModel);
+            List<TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(desktopViewModel);
             desktopViewModel.ChildTreeViewItems.AddRange(computerViewModels);
 
 
             //以下Computerのサブフォルダを取得
-            List<CD.TreeViewItemViewModel> i3DObjectFolderViewModels = Get3DObjectFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> i3DObjectFolderViewModels = Get3DObjectFolderTreeViewItemViewModel(computerViewModels);
             // Each helper builds its node with computerViewModels[0] as parent, and then it is
             // added to that same node's children. The parent link and the child list must point at
             // the same Computer node.
             computerViewModels[0].ChildTreeViewItems.AddRange(i3DObjectFolderViewModels);
-            List<CD.TreeViewItemViewModel> downloadFolderViewModels = GetDownloadFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> downloadFolderViewModels = GetDownloadFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(downloadFolderViewModels);
-            List<CD.TreeViewItemViewModel> desktopFolderViewModels = GetDesktopFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> desktopFolderViewModels = GetDesktopFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(desktopFolderViewModels);
-            List<CD.TreeViewItemViewModel> documentsFolderViewModels = GetDocumentsFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> documentsFolderViewModels = GetDocumentsFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(documentsFolderViewModels);
-            List<CD.TreeViewItemViewModel> picturesFolderViewModels = GetPicturesFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> picturesFolderViewModels = GetPicturesFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(picturesFolderViewModels);
-            List<CD.TreeViewItemViewModel> videosFolderViewModels = GetVideosFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> videosFolderViewModels = GetVideosFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(videosFolderViewModels);
-            List<CD.TreeViewItemViewModel> musicFolderViewModels = GetMusicFolderTreeViewItemViewModel(computerViewModels);
+            List<TreeViewItemViewModel> musicFolderViewModels = GetMusicFolderTreeViewItemViewModel(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(musicFolderViewModels);
 
-            List<CD.TreeViewItemViewModel> logicalDriveViewModels = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
+            List<TreeViewItemViewModel> logicalDriveViewModels = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
             computerViewModels[0].ChildTreeViewItems.AddRange(logicalDriveViewModels);
 
             // Desktop subfolders are added last, after Computer, so they follow the fixed entries
             // and are not mixed in among them.
-            List<CD.TreeViewItemViewModel> desktopSubFolders = GetDesktopSubFolderTreeViewItems(desktopViewModel);
+            List<TreeViewItemViewModel> desktopSubFolders = GetDesktopSubFolderTreeViewItems(desktopViewModel);
             desktopViewModel.ChildTreeViewItems.AddRange(desktopSubFolders);
             return desktopViewModels;
         }
@@ -141,7 +141,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// デスクトップビューモデルを取得するのメソッドです。
         /// </summary>
         /// <returns>デスクトップビューモデル</returns>
-        public CD.TreeViewItemViewModel GetDesktopTreeViewItemViewModel()
+        public TreeViewItemViewModel GetDesktopTreeViewItemViewModel()
         {
             try
             {
@@ -151,7 +151,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
 
                 // The desktop root is always created expanded and has no parent. Its checked state
                 // comes from the saved settings, looked up by the real desktop path.
-                CD.TreeViewItemViewModel desktopViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.デスクトップ, ConstantValue.DESKTOP, path, null, new List<CD.TreeViewItemViewModel>(), this); // デスクトップのアイコンを取得して追加
+                TreeViewItemViewModel desktopViewModel = new TreeViewItemViewModel(true, isChecked, (int)FolderType.デスクトップ, ConstantValue.DESKTOP, path, null, new List<TreeViewItemViewModel>(), this); // デスクトップのアイコンを取得して追加
                 return desktopViewModel;
             }
             catch (ExceptionInformation except)
@@ -163,25 +163,25 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 // Any error except ExceptionInformation is wrapped with the code
                 // FolderTreeModel_001. ExceptionInformation is rethrown, which resets its stack
                 // trace.
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_001", "デスクトップフォルダのCustumTreeViewItemViewModelを取得で例外発生", ex);  
+                throw new ExceptionInformation((int)ErrorLevel.Error,"FolderTreeModel_001", "デスクトップフォルダのCustumTreeViewItemViewModelを取得で例外発生", ex);  
             }
         }
         /// <summary>
         /// ログインユーザのOneDriveディレクトリ構造ビューを取得するのメソッドです
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetOneDriveFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        public List<TreeViewItemViewModel> GetOneDriveFolderTreeViewItemViewModel(TreeViewItemViewModel desktopViewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> oneDriveViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> oneDriveViewModels = new List<TreeViewItemViewModel>();
                 // The OneDrive path is built as the profile folder plus "\OneDrive" and is not
                 // checked for existence. If the folder is missing, the subfolder read fails
                 // quietly and the node has no children.
                 string path = new DirectoryInfo(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile)) + "\\OneDrive";
 
-                CD.TreeViewItemViewModel oneDriveViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.フォルダー, "OneDrive", path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> oneDriveChildViewModels = GetSubFolderTreeViewItems(oneDriveViewModel);
+                TreeViewItemViewModel oneDriveViewModel = new TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FolderType.フォルダー, "OneDrive", path, desktopViewModel, new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> oneDriveChildViewModels = GetSubFolderTreeViewItems(oneDriveViewModel);
                 oneDriveViewModel.ChildTreeViewItems = oneDriveChildViewModels;
                 oneDriveViewModels.Add(oneDriveViewModel);
 
@@ -189,7 +189,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_010", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_010", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -197,17 +197,17 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// ログインユーザのディレクトリ構造ビューを取得するのメソッドです
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetLoginUserFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        public List<TreeViewItemViewModel> GetLoginUserFolderTreeViewItemViewModel(TreeViewItemViewModel desktopViewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> loginUserViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> loginUserViewModels = new List<TreeViewItemViewModel>();
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
                 // The profile folder's own name, usually the user name, becomes the node label.
                 string folderName = new DirectoryInfo(path).Name;
 
-                CD.TreeViewItemViewModel loginUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.ログインユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> loginUserChildViewModels = GetSubFolderTreeViewItems(loginUserViewModel);
+                TreeViewItemViewModel loginUserViewModel = new TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FolderType.ログインユーザ, folderName, path, desktopViewModel, new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> loginUserChildViewModels = GetSubFolderTreeViewItems(loginUserViewModel);
                 loginUserViewModel.ChildTreeViewItems = loginUserChildViewModels;
                 loginUserViewModels.Add(loginUserViewModel);
 
@@ -215,7 +215,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -223,18 +223,18 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// パブリックユーザのディレクトリ構造ビューを取得するのメソッドです
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetPublicUserFolderTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        public List<TreeViewItemViewModel> GetPublicUserFolderTreeViewItemViewModel(TreeViewItemViewModel desktopViewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> publicUserViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> publicUserViewModels = new List<TreeViewItemViewModel>();
                 // The public folder is read from the system, so it follows the system drive and a
                 // moved Users folder.
                 string path = Environment.GetEnvironmentVariable("PUBLIC");
                 string folderName = new DirectoryInfo(path).Name;
 
-                CD.TreeViewItemViewModel publicUserViewModel = new CD.TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FB.FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> publicUserChildViewModels = GetSubFolderTreeViewItems(publicUserViewModel);
+                TreeViewItemViewModel publicUserViewModel = new TreeViewItemViewModel(folderInitializer.Compare(path), checkBoxInitializer.Compare(path), (int)FolderType.パブリックユーザ, folderName, path, desktopViewModel, new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> publicUserChildViewModels = GetSubFolderTreeViewItems(publicUserViewModel);
                 publicUserViewModel.ChildTreeViewItems = publicUserChildViewModels;
                 publicUserViewModels.Add(publicUserViewModel);
 
@@ -242,7 +242,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_002", "ログインユーザのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -250,7 +250,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// コンピュータのディレクトリ構造ビューを取得するのメソッドです
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetComputerTreeViewItemViewModel(CD.TreeViewItemViewModel desktopViewModel)
+        public List<TreeViewItemViewModel> GetComputerTreeViewItemViewModel(TreeViewItemViewModel desktopViewModel)
         {
             try
             {
@@ -259,8 +259,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool? isChecked = checkBoxInitializer.Compare(ConstantValue.COMPUTER);
                 // Computer is always expanded and starts with an empty child list. The callers add
                 // the shell folders and drives.
-                CD.TreeViewItemViewModel computerViewModel = new CD.TreeViewItemViewModel(true, isChecked, (int)FB.FolderType.コンピュータ, ConstantValue.COMPUTER, ConstantValue.COMPUTER, desktopViewModel, new List<CD.TreeViewItemViewModel>(), this);
-                return new List<CD.TreeViewItemViewModel>() { computerViewModel };
+                TreeViewItemViewModel computerViewModel = new TreeViewItemViewModel(true, isChecked, (int)FolderType.コンピュータ, ConstantValue.COMPUTER, ConstantValue.COMPUTER, desktopViewModel, new List<TreeViewItemViewModel>(), this);
+                return new List<TreeViewItemViewModel>() { computerViewModel };
             }
             catch (ExceptionInformation exceptionInfo)
             {
@@ -268,7 +268,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_003", "コンピュータの物理ドライブの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_003", "コンピュータの物理ドライブの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -277,11 +277,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「3Dオブジェクト」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> Get3DObjectFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> Get3DObjectFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> _3DObjectFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> _3DObjectFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // 3Dオブジェクトフォルダを設定
                 #region システムからパスを取得
@@ -322,8 +322,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel _3DObjectFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "3D Object", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> _3DObjectFolderChildViewModels = GetSubFolderTreeViewItems(_3DObjectFolderViewModel);
+                TreeViewItemViewModel _3DObjectFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "3D Object", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> _3DObjectFolderChildViewModels = GetSubFolderTreeViewItems(_3DObjectFolderViewModel);
                 _3DObjectFolderViewModel.ChildTreeViewItems = _3DObjectFolderChildViewModels;
 
                 _3DObjectFolderViewModels.Add(_3DObjectFolderViewModel);
@@ -332,7 +332,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_010", "3D Objectのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_010", "3D Objectのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -340,11 +340,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「ダウンロード」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetDownloadFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetDownloadFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> downloadFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> downloadFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // ダウンロードフォルダを設定
                 #region システムからパスを取得
@@ -379,8 +379,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel downloadFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ダウンロード", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> downloadFolderChildViewModels = GetSubFolderTreeViewItems(downloadFolderViewModel);
+                TreeViewItemViewModel downloadFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "ダウンロード", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> downloadFolderChildViewModels = GetSubFolderTreeViewItems(downloadFolderViewModel);
                 downloadFolderViewModel.ChildTreeViewItems = downloadFolderChildViewModels;
 
                 downloadFolderViewModels.Add(downloadFolderViewModel);
@@ -389,7 +389,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -397,11 +397,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「デスクトップ」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetDesktopFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetDesktopFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> desktopFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> desktopFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // デスクトップフォルダを設定
                 #region システムからパスを取得
@@ -436,8 +436,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel desktopFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "デスクトップ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> desktopFolderChildViewModels = GetSubFolderTreeViewItems(desktopFolderViewModel);
+                TreeViewItemViewModel desktopFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "デスクトップ", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> desktopFolderChildViewModels = GetSubFolderTreeViewItems(desktopFolderViewModel);
                 desktopFolderViewModel.ChildTreeViewItems = desktopFolderChildViewModels;
 
                 desktopFolderViewModels.Add(desktopFolderViewModel);
@@ -446,7 +446,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -454,11 +454,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「ドキュメント」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetDocumentsFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetDocumentsFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> documentsFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> documentsFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // ドキュメントフォルダを設定
                 #region システムからパスを取得
@@ -493,8 +493,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel documentsFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ドキュメント", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> documentsFolderChildViewModels = GetSubFolderTreeViewItems(documentsFolderViewModel);
+                TreeViewItemViewModel documentsFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "ドキュメント", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> documentsFolderChildViewModels = GetSubFolderTreeViewItems(documentsFolderViewModel);
                 documentsFolderViewModel.ChildTreeViewItems = documentsFolderChildViewModels;
 
                 documentsFolderViewModels.Add(documentsFolderViewModel);
@@ -503,7 +503,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -511,11 +511,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「ピクチャ」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetPicturesFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetPicturesFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> picturesFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> picturesFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // ピクチャフォルダを設定
                 #region システムからパスを取得
@@ -550,8 +550,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel picturesFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ピクチャ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> picturesFolderChildViewModels = GetSubFolderTreeViewItems(picturesFolderViewModel);
+                TreeViewItemViewModel picturesFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "ピクチャ", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> picturesFolderChildViewModels = GetSubFolderTreeViewItems(picturesFolderViewModel);
                 picturesFolderViewModel.ChildTreeViewItems = picturesFolderChildViewModels;
 
                 picturesFolderViewModels.Add(picturesFolderViewModel);
@@ -560,7 +560,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -568,11 +568,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「ビデオ」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetVideosFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetVideosFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> videosFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> videosFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // ビデオフォルダを設定
                 #region システムからパスを取得
@@ -607,8 +607,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel videosFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ビデオ", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> videosFolderChildViewModels = GetSubFolderTreeViewItems(videosFolderViewModel);
+                TreeViewItemViewModel videosFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "ビデオ", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> videosFolderChildViewModels = GetSubFolderTreeViewItems(videosFolderViewModel);
                 videosFolderViewModel.ChildTreeViewItems = videosFolderChildViewModels;
 
                 videosFolderViewModels.Add(videosFolderViewModel);
@@ -617,7 +617,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -625,11 +625,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 「ミュージック」ビューを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetMusicFolderTreeViewItemViewModel(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetMusicFolderTreeViewItemViewModel(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> musicFolderViewModels = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> musicFolderViewModels = new List<TreeViewItemViewModel>();
 
                 // ミュージックフォルダを設定
                 #region システムからパスを取得
@@ -664,8 +664,8 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 bool isExpanded = this.folderInitializer.Compare(path);
                 bool? isChecked = checkBoxInitializer.Compare(path);
 
-                CD.TreeViewItemViewModel musicFolderViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, "ミュージック", path, computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
-                List<CD.TreeViewItemViewModel> musicFolderChildViewModels = GetSubFolderTreeViewItems(musicFolderViewModel);
+                TreeViewItemViewModel musicFolderViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, "ミュージック", path, computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
+                List<TreeViewItemViewModel> musicFolderChildViewModels = GetSubFolderTreeViewItems(musicFolderViewModel);
                 musicFolderViewModel.ChildTreeViewItems = musicFolderChildViewModels;
 
                 musicFolderViewModels.Add(musicFolderViewModel);
@@ -674,7 +674,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_011", "ダウンロードフォルダのサブフォルダの検索でエラー ", exceptionInfo);
             }
         }
 
@@ -682,13 +682,13 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// 物理ドライブを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetLogicalDriveTreeViewItemViewModels(List<CD.TreeViewItemViewModel> computerTreeViewItemViewModels)
+        public List<TreeViewItemViewModel> GetLogicalDriveTreeViewItemViewModels(List<TreeViewItemViewModel> computerTreeViewItemViewModels)
         {
             try
             {
                 // 物理ドライブ展開
                 #region 物理ドライブ展開
-                List<CD.TreeViewItemViewModel> logicalDriveViewItems = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> logicalDriveViewItems = new List<TreeViewItemViewModel>();
                 foreach (string drive in Directory.GetLogicalDrives())
                 {
                     DriveInfo driveInfo = new DriveInfo(drive);
@@ -743,16 +743,16 @@ namespace KM_PictureViewer.PictureExplorer.Model
                     bool isExpanded = folderInitializer.Compare(drive);
                     bool? isChecked = checkBoxInitializer.Compare(drive);
 
-                    CD.TreeViewItemViewModel logicalDriveViewModel;
+                    TreeViewItemViewModel logicalDriveViewModel;
                     if (driveInfo.DriveType == DriveType.CDRom)
                     {
-                        logicalDriveViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.光学ドライブ, generalName + driveName, drive,
-                            computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                        logicalDriveViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.光学ドライブ, generalName + driveName, drive,
+                            computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
                     }
                     else
                     {
-                        logicalDriveViewModel = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.物理ドライブ, generalName + driveName, drive,
-                            computerTreeViewItemViewModels[0], new List<CD.TreeViewItemViewModel>(), this);
+                        logicalDriveViewModel = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.物理ドライブ, generalName + driveName, drive,
+                            computerTreeViewItemViewModels[0], new List<TreeViewItemViewModel>(), this);
                     }
                     // Subfolders are read only from ready drives other than A:. Other drives keep
                     // the empty child list from the constructor.
@@ -771,7 +771,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_004", "コンピュータの物理ドライブの検索でエラー", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_004", "コンピュータの物理ドライブの検索でエラー", exceptionInfo);
             }
         }
 
@@ -779,11 +779,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// ネットワークドライブを取得するのメソッドです。
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetNetworkDriveItems()
+        public List<TreeViewItemViewModel> GetNetworkDriveItems()
         {
             try
             {
-                List<CD.TreeViewItemViewModel> networkDriveItems = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> networkDriveItems = new List<TreeViewItemViewModel>();
                 
                 // The return value is thrown away, so this method always returns an empty list.
                 Environment.GetFolderPath(Environment.SpecialFolder.NetworkShortcuts);
@@ -796,7 +796,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_005", "ネットワークドライブの検索でエラー", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_005", "ネットワークドライブの検索でエラー", exceptionInfo);
             }
         }
 
@@ -804,16 +804,16 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// デスクトップのサブフォルダのディレクトリ構造ビューを取得するのメソッドです
         /// </summary>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetDesktopSubFolderTreeViewItems(CD.TreeViewItemViewModel desktopViewModel)
+        public List<TreeViewItemViewModel> GetDesktopSubFolderTreeViewItems(TreeViewItemViewModel desktopViewModel)
         {
             try
             {
                 // The desktop's subfolders are built with one more level of children each, so that
                 // every direct subfolder already holds its own subfolders when shown.
-                List<CD.TreeViewItemViewModel> desktopSubFolders = GetSubFolderTreeViewItems(desktopViewModel);
-                foreach (CD.TreeViewItemViewModel subFolder in desktopSubFolders)
+                List<TreeViewItemViewModel> desktopSubFolders = GetSubFolderTreeViewItems(desktopViewModel);
+                foreach (TreeViewItemViewModel subFolder in desktopSubFolders)
                 {
-                    List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subFolder);
+                    List<TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subFolder);
                     subFolder.ChildTreeViewItems = subSubItems;
                 }
 
@@ -821,7 +821,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_006", "デスクトップのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_006", "デスクトップのサブフォルダの検索でエラー \n" + desktopViewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -830,11 +830,11 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// </summary>
         /// <param name="viewModel">親フォルダの選択状態ビューモデル</param>
         /// <returns>ディレクトリ構造ビューコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetSubFolderTreeViewItems(CD.TreeViewItemViewModel viewModel)
+        public List<TreeViewItemViewModel> GetSubFolderTreeViewItems(TreeViewItemViewModel viewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> subItems = new List<TreeViewItemViewModel>();
                 // The DirectoryInfo constructor throws on an empty or malformed path. That error
                 // is turned into FolderTreeModel_008 by the outer catch rather than the inner one.
                 DirectoryInfo info = new DirectoryInfo(viewModel.FullPath);
@@ -862,13 +862,13 @@ namespace KM_PictureViewer.PictureExplorer.Model
 
                         var folderName = GetPathCharacter(subInfo);
 
-                        CD.TreeViewItemViewModel subViewItem = new CD.TreeViewItemViewModel(isExpanded, isChecked, (int)FB.FolderType.フォルダー, folderName, subInfo.FullName, viewModel, new List<CD.TreeViewItemViewModel>(), this);
+                        TreeViewItemViewModel subViewItem = new TreeViewItemViewModel(isExpanded, isChecked, (int)FolderType.フォルダー, folderName, subInfo.FullName, viewModel, new List<TreeViewItemViewModel>(), this);
                         // Grandchildren are built only under an expanded parent. GetChildren
                         // recurses back through this method, so the depth built follows the saved
                         // expanded state.
                         if (viewModel.IsExpanded)
                         {
-                            List<CD.TreeViewItemViewModel> subSubItems = GetChildren(subViewItem);
+                            List<TreeViewItemViewModel> subSubItems = GetChildren(subViewItem);
                             subViewItem.ChildTreeViewItems = subSubItems;
                         }
 
@@ -895,7 +895,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error, "FolderTreeModel_008", "サブフォルダの検索でエラー \n" + viewModel.FullPath, exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error, "FolderTreeModel_008", "サブフォルダの検索でエラー \n" + viewModel.FullPath, exceptionInfo);
             }
         }
 
@@ -960,31 +960,31 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// </summary>
         /// <param name="viewModel">フォルダの選択状態</param>
         /// <returns>フォルダ検索条件オブジェクトコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetChildren(CD.TreeViewItemViewModel viewModel)
+        public List<TreeViewItemViewModel> GetChildren(TreeViewItemViewModel viewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> subItems = new List<TreeViewItemViewModel>();
                 // 引数viewModelのフォルダが、デスクトップ（ルートフォルダ）と等しい場合
-                if (viewModel.FolderType == (int)FB.FolderType.デスクトップ)
+                if (viewModel.FolderType == (int)FolderType.デスクトップ)
                 {
                     subItems.AddRange(GetLoginUserFolderTreeViewItemViewModel(viewModel));
                     subItems.AddRange(GetPublicUserFolderTreeViewItemViewModel(viewModel));
-                    List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
+                    List<TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
                     computerViewModels[0].ChildTreeViewItems = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
                     subItems.AddRange(computerViewModels);
                     subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
                 }
                 // 引数viewModeのフォルダが、ネットワークフォルダと等しい場合
-                else if (viewModel.FolderType == (int)FB.FolderType.ネットワーク)
+                else if (viewModel.FolderType == (int)FolderType.ネットワーク)
                 {
                     subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
                 }
                 // 引数viewModeのフォルダが、コンピュータ（ルートフォルダ）と等しい場合
-                else if (viewModel.FolderType == (int)FB.FolderType.コンピュータ)
+                else if (viewModel.FolderType == (int)FolderType.コンピュータ)
                 {
                     // コンピュータビューを追加して取得（コンピュータ配下の物理ドライブ情報を取得するのに必要。）
-                    List<CD.TreeViewItemViewModel> computerViewModels = new List<CD.TreeViewItemViewModel>() { viewModel };
+                    List<TreeViewItemViewModel> computerViewModels = new List<TreeViewItemViewModel>() { viewModel };
 
                     subItems.AddRange(Get3DObjectFolderTreeViewItemViewModel(computerViewModels));
                     subItems.AddRange(GetDownloadFolderTreeViewItemViewModel(computerViewModels));
@@ -1000,9 +1000,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                     // Any other folder gets two levels: its subfolders, and each of those with its
                     // own subfolders. GetSubFolderTreeViewItems can already add deeper levels for
                     // expanded nodes.
-                    foreach (CD.TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
+                    foreach (TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
                     {
-                        List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
+                        List<TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
                         subViewModel.ChildTreeViewItems = subSubItems;
                         subItems.Add(subViewModel);
                     }
@@ -1016,7 +1016,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
             }
         }
 
@@ -1025,31 +1025,31 @@ namespace KM_PictureViewer.PictureExplorer.Model
         /// </summary>
         /// <param name="viewModel">フォルダの選択状態</param>
         /// <returns>フォルダ検索条件オブジェクトコレクション</returns>
-        public List<CD.TreeViewItemViewModel> GetChild(CD.TreeViewItemViewModel viewModel)
+        public List<TreeViewItemViewModel> GetChild(TreeViewItemViewModel viewModel)
         {
             try
             {
-                List<CD.TreeViewItemViewModel> subItems = new List<CD.TreeViewItemViewModel>();
+                List<TreeViewItemViewModel> subItems = new List<TreeViewItemViewModel>();
                 // 引数viewModelのフォルダが、デスクトップ（ルートフォルダ）と等しい場合
-                if (viewModel.FolderType == (int)FB.FolderType.デスクトップ)
+                if (viewModel.FolderType == (int)FolderType.デスクトップ)
                 {
                     subItems.AddRange(GetLoginUserFolderTreeViewItemViewModel(viewModel));
                     subItems.AddRange(GetPublicUserFolderTreeViewItemViewModel(viewModel));
-                    List<CD.TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
+                    List<TreeViewItemViewModel> computerViewModels = GetComputerTreeViewItemViewModel(viewModel);
                     computerViewModels[0].ChildTreeViewItems = GetLogicalDriveTreeViewItemViewModels(computerViewModels);
                     subItems.AddRange(computerViewModels);
                     subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
                 }
                 // 引数viewModeのフォルダが、ネットワークフォルダと等しい場合
-                else if (viewModel.FolderType == (int)FB.FolderType.ネットワーク)
+                else if (viewModel.FolderType == (int)FolderType.ネットワーク)
                 {
                     subItems.AddRange(GetDesktopSubFolderTreeViewItems(viewModel));
                 }
                 // 引数viewModeのフォルダが、コンピュータ（ルートフォルダ）と等しい場合
-                else if (viewModel.FolderType == (int)FB.FolderType.コンピュータ)
+                else if (viewModel.FolderType == (int)FolderType.コンピュータ)
                 {
                     // コンピュータビューを追加して取得（コンピュータ配下の物理ドライブ情報を取得するのに必要。）
-                    List<CD.TreeViewItemViewModel> computerViewModels = new List<CD.TreeViewItemViewModel>() { viewModel };
+                    List<TreeViewItemViewModel> computerViewModels = new List<TreeViewItemViewModel>() { viewModel };
 
                     subItems.AddRange(Get3DObjectFolderTreeViewItemViewModel(computerViewModels));
                     subItems.AddRange(GetDownloadFolderTreeViewItemViewModel(computerViewModels));
@@ -1062,9 +1062,9 @@ namespace KM_PictureViewer.PictureExplorer.Model
                 }
                 else
                 {
-                    foreach (CD.TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
+                    foreach (TreeViewItemViewModel subViewModel in GetSubFolderTreeViewItems(viewModel))
                     {
-                        List<CD.TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
+                        List<TreeViewItemViewModel> subSubItems = GetSubFolderTreeViewItems(subViewModel);
                         subViewModel.ChildTreeViewItems = subSubItems;
                         subItems.Add(subViewModel);
                         // Only the first subfolder after sorting is returned, with its children.
@@ -1082,7 +1082,7 @@ namespace KM_PictureViewer.PictureExplorer.Model
             }
             catch (Exception exceptionInfo)
             {
-                throw new ExceptionInformation((int)FB.ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
+                throw new ExceptionInformation((int)ErrorLevel.Error,"FolderTreeModel_009","サブフォルダの検索で例外発生", exceptionInfo);
             }
         }
     }
