@@ -340,10 +340,8 @@ namespace KM_PictureViewer.Common.Model
 		{
 			this.pathSortedPictures = this.Pictures;
 			this.fileSortedPictures.Clear();
-			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
-			while (list.MoveNext())
+			foreach (Picture picture in this.pathSortedPictures.Values)
 			{
-				Picture picture = list.Current.Value;
 				this.fileSortedPictures.Add(Tuple.Create(picture.FileName, picture.Path), picture);
 			}
 		}
@@ -353,10 +351,8 @@ namespace KM_PictureViewer.Common.Model
 		{
 			this.pathSortedPictures = this.Pictures;
 			this.updateSortedPictures.Clear();
-			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
-			while (list.MoveNext())
+			foreach (Picture picture in this.pathSortedPictures.Values)
 			{
-				Picture picture = list.Current.Value;
 				this.updateSortedPictures.Add(Tuple.Create(picture.LastUpdate, picture.Path), picture);
 			}
 		}
@@ -366,10 +362,8 @@ namespace KM_PictureViewer.Common.Model
 		{
 			this.pathSortedPictures = this.Pictures;
 			this.sizeSortedPictures.Clear();
-			IEnumerator<KeyValuePair<object, Picture>> list = this.pathSortedPictures.GetEnumerator();
-			while (list.MoveNext())
+			foreach (Picture picture in this.pathSortedPictures.Values)
 			{
-				Picture picture = list.Current.Value;
 				this.sizeSortedPictures.Add(Tuple.Create(picture.Size, picture.Path), picture);
 			}
 		}

@@ -53,11 +53,9 @@ namespace KM_PictureViewer.SlideShow.Model
                 initializer.GetFolders();
                 // Only folders whose State is true are searched; an unchecked folder in
                 // CheckedFolders is skipped.
-                IEnumerator<CheckBoxState> enm = initializer.CheckedFolders.GetEnumerator();
                 pictureGetter = new PictureGetter(extensions, searchSubFolder);
-                while (enm.MoveNext())
+                foreach (CheckBoxState cbs in initializer.CheckedFolders)
                 {
-                    CheckBoxState cbs = enm.Current;
                     if (cbs.State == true)
                     {
                         pictureGetter.Search(cbs.FullPath);
