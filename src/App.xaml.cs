@@ -137,37 +137,9 @@ namespace KM_PictureViewer
 				return;
 			}
 
-			w.WindowStyle = WindowStyle.None;
-			
-			System.Windows.Forms.Screen[] screens = System.Windows.Forms.Screen.AllScreens; //電源Offのスクリーンは含まない
+			//全モニターを覆い、子ウィンドウを常に前面表示にする。
 
-			int l_val = 0;
-			int t_val = 0;
-			int r_val = 0;
-			int b_val = 0;
-			
-			for (int i = 0; screens.Length > i; i++)
-			{
-				System.Drawing.Rectangle screen = screens[i].Bounds;
-				l_val = Math.Min(l_val, screen.Left);
-				t_val = Math.Min(t_val, screen.Top);
-				r_val = Math.Max(r_val, screen.Right);
-				b_val = Math.Max(b_val, screen.Bottom);
-			}
-
-			// The window covers the box around all screens, negative offsets included. Two
-			// 1920x1080 screens side by side give 3840 by 1080, so the window is 3854 by 1094
-			// placed at -7, reaching 7 past each edge. scale turns the screens' pixels into
-			// device-independent units.
-			double scale = SystemParameters.PrimaryScreenWidth / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
-			w.Width = (r_val - l_val) * scale + 14;
-			w.Height = (b_val - t_val) * scale + 14;
-			w.Top = t_val * scale - 7;
-			w.Left = l_val * scale - 7;
-
-			//子ウィンドウを常に前面表示にする。
-
-			w.Topmost = true;
+			w.SetScreenSaver(ConstantValue.SLIDE_SHOW_ALL_MONITOR);
 			w.ShowDialog();
 		}
 
